@@ -1,0 +1,15 @@
+using SelbeRio.Common;
+using UnityEngine;
+
+
+    /// <summary>
+    /// Grid storage of minefield cells sized by the base array.
+    /// </summary>
+    [System.SerializableAttribute]
+    public class MinefieldArray : MultiDimensionalArray<MinefieldCell>  {
+
+        public MinefieldArray(int size): base(size)
+        {
+        }
+
+    }

@@ -1,0 +1,60 @@
+using SelbeRio.Events;
+using SelbeRio.GameUtil;
+using UnityEngine;
+
+public class MinefieldCell : MonoBehaviour
+{
+
+    public bool hasBomb;
+
+    public bool isExit;
+
+    public bool isSpawn;
+
+    [ReadOnlyAttribute]
+    public GameObject character;
+
+    [ReadOnlyAttribute]
+    public GridPoint position;
+
+    [ReadOnlyAttribute]
+    public GameObject flag;
+
+    [ReadOnlyAttribute]
+    public int originalFlagIndex;
+
+    /// <summary>
+    /// A cell counts as flagged while it holds a flag reference.
+    /// </summary>
+    public bool hasFlag
+    {
+        get
+        {
+            return flag != null;
+        }
+    }
+
+    public void setCharacter(GameObject mouseChar)
+    {
+        character = mouseChar;
+        character.transform.parent = transform;
+        character.transform.localPosition = Vector3.zero;
+    }
+
+    public void addFlag(GameObject flag, int originalFlagIndex)
+    {
+        this.flag = flag;
+        this.originalFlagIndex = originalFlagIndex;
+        flag.transform.parent = transform;
+        flag.transform.localPosition = Vector3.zero;
+    }
+
+    public void removeFlag()
+    {
+        if (flag != null)
+        {
+            Destroy(flag);
+        }
+    }
+
+}

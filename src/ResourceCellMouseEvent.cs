@@ -1,0 +1,8 @@
+using EduUtils.Events;
+
+/// <summary>
+/// Mouse events typed to resource cells.
+/// </summary>
+public class ResourceCellMouseEvent : GenericMouseEvent<ResourceCell>
+{
+}
