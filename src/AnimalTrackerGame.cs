@@ -148,7 +148,7 @@ public class AnimalTrackerGame : MainGameScript
     void doButtonClick(GameObject target, MouseEventType type)
     {
 
-        if (type == MouseEventType.Down && canClick)
+        if (type == MouseEventType.DOWN && canClick)
 
         {
             // Each button counts only once per question, so a wrong button cannot cost two lives.
@@ -332,7 +332,7 @@ public class AnimalTrackerGame : MainGameScript
     void animalPictureClick(GameObject gameObjectTarget, MouseEventType type)
     {
       
-        if(type == MouseEventType.Down)
+        if(type == MouseEventType.DOWN)
         {
             ObjectSequence targetSeq = gameObjectTarget.GetComponent<ObjectSequence>();
 

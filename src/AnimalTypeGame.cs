@@ -1,8 +1,8 @@
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
-using SelbeRio.Interface;
-using SelbeRio.Sound;
-using SelbeRio.Visual;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
+using EduUtils.Sound;
+using EduUtils.Visual;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
-using SelbeRio.GameUtil;
-using SelbeRio.Visual;
+using EduUtils.GameUtil;
+using EduUtils.Visual;
 using UnityEngine;
 
 public class AntColony : MonoBehaviour

@@ -1,9 +1,9 @@
 using DG.Tweening;
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
-using SelbeRio.Interface;
-using SelbeRio.Sound;
-using SelbeRio.Visual;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
+using EduUtils.Sound;
+using EduUtils.Visual;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

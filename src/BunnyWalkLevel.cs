@@ -54,7 +54,7 @@ public class BunnyWalkLevel : MonoBehaviour
     /// </summary>
     void cellClick(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.CLICKED && canMove)
+        if (type == MouseEventType.CLICK && canMove)
         {
             BunnyWalkCell targetCell = target.GetComponent<BunnyWalkCell>();
             BunnyWalkCell bunnyParent = bunny.transform.parent.gameObject.GetComponent<BunnyWalkCell>();

@@ -45,7 +45,7 @@ public class BunnyWalkLevelManager : MainGameScript
     }
     void ReplayLevel(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.CLICKED && canClick)
+        if (type == MouseEventType.CLICK && canClick)
         {
             // Restarting a level plays the bad sound and costs a life.
             sManager.Play(badFXClip);

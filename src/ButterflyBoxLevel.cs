@@ -67,7 +67,7 @@ public class ButterflyBoxLevel : MonoBehaviour
 
     void frameClick(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.Down && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             int index = Array.IndexOf(frames, target);
 

@@ -48,7 +48,7 @@ public class ButterflyBoxLevelManager : MainGameScript
 
     void ReplayLevel(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.Down)
+        if (type == MouseEventType.DOWN)
         {
             showLevel();
         }

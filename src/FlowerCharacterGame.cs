@@ -2,7 +2,6 @@ using UnityEngine;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
 using EduUtils.Events;
-using StatePattern;
 using DG.Tweening;
 using EduUtils.Visual;
 using EduUtils.Sound;

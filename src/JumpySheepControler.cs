@@ -1,7 +1,7 @@
 using DG.Tweening;
-using SelbeRio.Events;
-using SelbeRio.Interface;
-using SelbeRio.Sound;
+using EduUtils.Events;
+using EduUtils.Interface;
+using EduUtils.Sound;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

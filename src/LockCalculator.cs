@@ -71,7 +71,7 @@ public class LockCalculator : MainGameScript
     void doNumberClick(GameObject target, MouseEventType type)
     {
 
-        if (type == MouseEventType.Down && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             // Buttons are matched by name, e.g. result 7 needs a button named "button7".
             if (target.name == "button" + result)

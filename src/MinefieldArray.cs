@@ -1,4 +1,4 @@
-using SelbeRio.Common;
+using EduUtils.Common;
 using UnityEngine;
 
 

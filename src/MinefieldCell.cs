@@ -1,5 +1,5 @@
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
+using EduUtils.Events;
+using EduUtils.GameUtil;
 using UnityEngine;
 
 public class MinefieldCell : MonoBehaviour

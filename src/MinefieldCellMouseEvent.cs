@@ -1,4 +1,4 @@
-using SelbeRio.Events;
+using EduUtils.Events;
 using UnityEngine;
 
     /// <summary>

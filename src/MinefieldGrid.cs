@@ -1,4 +1,4 @@
-using SelbeRio.GameUtil;
+using EduUtils.GameUtil;
 using UnityEngine;
 
 public class MinefieldGrid : GridRepGenereic<MinefieldCell, MinefieldArray>

@@ -1,7 +1,7 @@
 using DG.Tweening;
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
-using SelbeRio.Visual;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Visual;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

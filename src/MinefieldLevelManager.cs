@@ -1,7 +1,7 @@
-using SelbeRio.Events;
-using SelbeRio.GameUtil;
-using SelbeRio.Interface;
-using SelbeRio.Sound;
+using EduUtils.Events;
+using EduUtils.GameUtil;
+using EduUtils.Interface;
+using EduUtils.Sound;
 using UnityEngine;
 
 public class MinefieldLevelManager : MainGameScript

@@ -49,7 +49,7 @@ public class MonthCoverSubGame : MonoBehaviour
 
     private void doButtonClick(ObjectSequence target, MouseEventType type)
     {
-        if (type == MouseEventType.MOUSE_DOWN && this.canClick)
+        if (type == MouseEventType.DOWN && this.canClick)
         {
             if (target.CurrentChildIndex == currentSeasonIndex)
             {

@@ -66,7 +66,7 @@ public class MonthSwapGame : MainGameScript
 
     private void doCheck(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MOUSE_DOWN && this.canClick)
+        if (type == MouseEventType.DOWN && this.canClick)
         {
             if (getOutOfPlace() == 0)
             {
@@ -176,7 +176,7 @@ public class MonthSwapGame : MainGameScript
 
     private void doMonthClick(ObjectSequence target, MouseEventType type)
     {
-        if (type == MouseEventType.MOUSE_DOWN && this.canClick)
+        if (type == MouseEventType.DOWN && this.canClick)
         {
             sManager.Play(clickFXClip);
 

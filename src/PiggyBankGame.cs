@@ -1,7 +1,7 @@
 using DG.Tweening;
 using EduUtils.Events;
 using EduUtils.GameUtil;
-using EduUtils.GameUtil.RandomizerRules;
+using static EduUtils.GameUtil.RandomizerRules;
 using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.Visual;
@@ -71,7 +71,7 @@ public class PiggyBankGame : MainGameScript
     /// </summary>
     private void doCheck(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.CLICKED && canClick)
+        if (type == MouseEventType.CLICK && canClick)
         {
             int value = 0;
             foreach (BankNote n in currentUsedNotes)
@@ -140,7 +140,7 @@ public class PiggyBankGame : MainGameScript
     /// </summary>
     private void piggyBankClick(PiggyBank target, MouseEventType type)
     {
-        if (type == MouseEventType.CLICKED && canClick)
+        if (type == MouseEventType.CLICK && canClick)
         {
             if (target.Count > 0)
             {
@@ -184,7 +184,7 @@ public class PiggyBankGame : MainGameScript
     /// </summary>
     private void bankNoteClick(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.CLICKED && canClick)
+        if (type == MouseEventType.CLICK && canClick)
         {
             BankNote n = target.GetComponent<BankNote>();
             BankNote lastNote = getLastNoteWithValue(n.value);

@@ -5,13 +5,10 @@ using EduUtils;
 using EduUtils.Events;
 using EduUtils.Interface;
 using EduUtils.Sound;
-using EduUtils.TextUtil;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 using DG.Tweening;
-using TMPro;
-using UnityEngine.UI;
 
 /// <summary>
 /// Runs character choice, timed spawning, the life bar, the power-up timer, and advancing or
@@ -207,7 +204,7 @@ public class PushTheBoxes : MainGameScript {
 
 	private void CharacterToSelectClicked(GameObject target, MouseEventType type)
 	{
-		if (type == MouseEventType.Press) {
+		if (type == MouseEventType.DOWN) {
 			if (canSelect) {
 				// Only the first press picks; canSelect is only set back to true in Start.
 				canSelect = false;

@@ -47,7 +47,7 @@ public class ResourceCell : MonoBehaviour
 	/// </summary>
 	/// <param name="resource">Resource.</param>
 	/// <param name="animated">If set to <c>true</c> sets the state of the resource to needs animation.</param>
-	public void addResource(ObjectSequence resource, bool animated)
+	public void addResource(ObjectSequence resource, bool animated = false)
 	{
 		// The resource is parented to the cell so it moves with it.
 		child = resource;

@@ -124,7 +124,7 @@ public class ResourcePopperGame : MainGameScript
 
     private void pushButtonClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MOUSE_DOWN)
+        if (type == MouseEventType.DOWN)
         {
             sManager.Play(clickFXClip);
             this.forcePush();
@@ -140,7 +140,7 @@ public class ResourcePopperGame : MainGameScript
     private void doCellClick(ResourceCell target, MouseEventType type)
     {
         // A ChildType of -1 marks an empty cell.
-        if (type == MouseEventType.MOUSE_DOWN && this.canClick && target.ChildType != -1)
+        if (type == MouseEventType.DOWN && this.canClick && target.ChildType != -1)
         {
             // Gather matching resources using a "fill tool"
             var foundCells = new List<ResourceCell>();
