@@ -67,11 +67,12 @@ public class ConnectFourTests
     public void VerticalCheckNeedsFourDownFromItsTop()
     {
         StartBlue();
-        Put('o', (5, 6));
-        Put('x', (4, 6), (3, 6), (2, 6), (1, 6));
-        Assert.Equal("player0", game.VerticalCheck(1, 6, 4, game.grid));
-        Assert.Equal("", game.VerticalCheck(2, 6, 4, game.grid));
+        Put('x', (5, 6), (4, 6), (3, 6), (2, 6));
+        Put('o', (1, 6));
+        Assert.Equal("player0", game.VerticalCheck(2, 6, 4, game.grid));
         Assert.Equal(4, game.LastWin.Count);
+        Assert.Equal("", game.VerticalCheck(3, 6, 4, game.grid));
+        Assert.Equal("", game.VerticalCheck(1, 6, 4, game.grid));
     }
 
     [Fact]

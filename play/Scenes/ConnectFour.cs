@@ -18,6 +18,7 @@ public static partial class Scenes
         connectFour.enabled = false;
 
         GameObject gridObject = new GameObject("CellGrid");
+        string[] lines = { "lineH", "lineV", "lineUpRight", "lineUpLeft" };
         for (int r = 0; r < rows; r++)
         {
             for (int c = 0; c < cols; c++)
@@ -25,7 +26,6 @@ public static partial class Scenes
                 GameObject cellObject = Child(gridObject, "r" + r + "c" + c, new Vector3(c, -r, 0));
                 Cell cell = cellObject.AddComponent<Cell>();
                 cell.highlights = new GameObject[4];
-                string[] lines = { "lineH", "lineV", "lineUpRight", "lineUpLeft" };
                 for (int h = 0; h < 4; h++)
                 {
                     cell.highlights[h] = Child(cellObject, lines[h], cellObject.transform.position);

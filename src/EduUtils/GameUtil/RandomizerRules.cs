@@ -121,7 +121,7 @@ namespace EduUtils.GameUtil
         {
             protected override bool AvoidsRepeatInARow
             {
-                get { return false; }
+                get { return true; }
             }
         }
     }
