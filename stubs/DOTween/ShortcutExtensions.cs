@@ -140,37 +140,19 @@ namespace DG.Tweening
         /// <summary>Adds byValue to the position bit by bit, so blendable tweens on one target add up.</summary>
         public static Tweener DOBlendableMoveBy(this Transform target, Vector3 byValue, float duration)
         {
-            Vector3 added = Vector3.zero;
-            return Make(target, duration, () => added = Vector3.zero, e =>
-            {
-                Vector3 now = e == 1f ? byValue : byValue * e;
-                target.position = target.position + (now - added);
-                added = now;
-            });
+            return Blend(target, byValue, duration, () => target.position, v => target.position = v);
         }
 
         /// <summary>Adds byValue to the euler angles bit by bit (turns about z in the games).</summary>
         public static Tweener DOBlendableRotateBy(this Transform target, Vector3 byValue, float duration)
         {
-            Vector3 added = Vector3.zero;
-            return Make(target, duration, () => added = Vector3.zero, e =>
-            {
-                Vector3 now = e == 1f ? byValue : byValue * e;
-                target.eulerAngles = target.eulerAngles + (now - added);
-                added = now;
-            });
+            return Blend(target, byValue, duration, () => target.eulerAngles, v => target.eulerAngles = v);
         }
 
         /// <summary>Adds byValue to the local scale bit by bit.</summary>
         public static Tweener DOBlendableScaleBy(this Transform target, Vector3 byValue, float duration)
         {
-            Vector3 added = Vector3.zero;
-            return Make(target, duration, () => added = Vector3.zero, e =>
-            {
-                Vector3 now = e == 1f ? byValue : byValue * e;
-                target.localScale = target.localScale + (now - added);
-                added = now;
-            });
+            return Blend(target, byValue, duration, () => target.localScale, v => target.localScale = v);
         }
 
         /// <summary>Kills every tween of target; with complete, each first jumps to its end. Returns how many.</summary>
@@ -182,6 +164,18 @@ namespace DG.Tweening
         private static Tweener Make(Transform target, float duration, Action onStart, Action<float> apply)
         {
             return TweenManager.Add(new Tweener(), target, duration, onStart, apply);
+        }
+
+        // Each step adds only what the last step has not added yet.
+        private static Tweener Blend(Transform target, Vector3 byValue, float duration, Func<Vector3> get, Action<Vector3> set)
+        {
+            Vector3 added = Vector3.zero;
+            return Make(target, duration, () => added = Vector3.zero, e =>
+            {
+                Vector3 now = e == 1f ? byValue : byValue * e;
+                set(get() + (now - added));
+                added = now;
+            });
         }
 
         // Progress 1 gives exactly b.

@@ -3,13 +3,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        [SerializeField]
-        float m_OrthographicSize = 5f;
-        [SerializeField]
-        bool m_Orthographic = true;
-        [SerializeField]
-        Color m_BackgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-
         /// <summary>The first enabled camera tagged "MainCamera" on an active scene object.</summary>
         public static Camera main
         {
@@ -17,7 +10,7 @@ namespace UnityEngine
             {
                 foreach (Camera c in Engine.LiveComponents<Camera>())
                 {
-                    if (c.enabled && c.CompareTag("MainCamera"))
+                    if (c.enabled && c.tag == "MainCamera")
                     {
                         return c;
                     }
@@ -26,27 +19,7 @@ namespace UnityEngine
             }
         }
 
-        public float orthographicSize
-        {
-            get => m_OrthographicSize;
-            set => m_OrthographicSize = value;
-        }
-
-        public bool orthographic
-        {
-            get => m_Orthographic;
-            set => m_Orthographic = value;
-        }
-
-        public Color backgroundColor
-        {
-            get => m_BackgroundColor;
-            set => m_BackgroundColor = value;
-        }
-
         /// <summary>Screen = world: the same x and y, z = 0.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position) => new Vector3(position.x, position.y, 0f);
-
-        public Vector3 WorldToScreenPoint(Vector3 position) => new Vector3(position.x, position.y, 0f);
     }
 }

@@ -45,8 +45,6 @@ namespace UnityEngine
         internal static bool s_InFixed;
 
         internal static double Now => s_Frame * FrameTimeD;
-        internal static double FixedNow => s_FixedSteps * FixedTimeD;
-        internal static long FrameCount => s_Frame;
 
         internal static void Write(string line) => (Log ?? Console.WriteLine)(line);
 
@@ -267,7 +265,7 @@ namespace UnityEngine
             }
 
             RunInvokes();
-            ResumeCoroutines(w => !(w is WaitForFixedUpdate) && !(w is WaitForEndOfFrame));
+            ResumeCoroutines(w => !(w is WaitForFixedUpdate));
             Raise(FrameUpdate);
 
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
@@ -277,7 +275,6 @@ namespace UnityEngine
                     Send(mb, "LateUpdate");
                 }
             }
-            ResumeCoroutines(w => w is WaitForEndOfFrame);
 
             RunDestroys();
             s_Frame++;
@@ -319,26 +316,6 @@ namespace UnityEngine
                 if (go.IsLive)
                 {
                     yield return go;
-                }
-            }
-        }
-
-        /// <summary>Components of a live object (or live GameObjects) of the type, creation order.</summary>
-        internal static IEnumerable<Object> FindObjects(Type type)
-        {
-            if (type == typeof(GameObject) || type == typeof(Object))
-            {
-                foreach (GameObject go in AllLiveObjects())
-                {
-                    yield return go;
-                }
-                yield break;
-            }
-            foreach (Component c in s_Components.ToArray())
-            {
-                if (!c.m_Destroyed && type.IsInstanceOfType(c) && c.m_GameObject.IsLive)
-                {
-                    yield return c;
                 }
             }
         }
@@ -446,7 +423,7 @@ namespace UnityEngine
                     object result = Send(mb, "Start");
                     if (result is IEnumerator routine && !mb.m_Destroyed)
                     {
-                        StartCoroutine(mb, routine, "Start");
+                        StartCoroutine(mb, routine);
                     }
                 }
                 if (!any)
@@ -578,7 +555,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- coroutines
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -589,7 +566,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine, m_MethodName = methodName };
+            Coroutine co = new Coroutine { m_Owner = owner };
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Advance(co);
@@ -666,7 +643,6 @@ namespace UnityEngine
                 switch (co.m_Wait)
                 {
                     case WaitForFixedUpdate _:
-                    case WaitForEndOfFrame _:
                         ready = true;
                         break;
                     case Coroutine awaited:
@@ -702,18 +678,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls the named IEnumerator method (0 or 1 parameter) for StartCoroutine(string).</summary>
-        internal static IEnumerator CallCoroutineMethod(MonoBehaviour mb, string methodName, object value)
-        {
-            MethodInfo m = FindMessage(mb.GetType(), methodName);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            return Call(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null) as IEnumerator;
-        }
-
         // ---------------------------------------------------------------- Invoke
 
         sealed class InvokeEntry
@@ -740,18 +704,6 @@ namespace UnityEngine
                     e.Cancelled = true;
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-            {
-                if (!e.Cancelled && ReferenceEquals(e.Owner, owner) && (methodName == null || e.Name == methodName))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         static void RunInvokes()
@@ -931,7 +883,7 @@ namespace UnityEngine
         // ---------------------------------------------------------------- Instantiate
 
         /// <summary>Clones original's GameObject hierarchy with its components; returns the clone of original.</summary>
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
             {
@@ -952,21 +904,13 @@ namespace UnityEngine
             Transform s = srcRoot.transform;
             if (position.HasValue)
             {
-                t.SetParentQuiet(parent);
                 t.position = position.Value;
                 t.rotation = rotation ?? Quaternion.identity;
             }
-            else if (parent != null && !worldPositionStays)
-            {
-                t.SetParentQuiet(parent);
-            }
             else
             {
-                Vector3 wp = s.position;
-                Quaternion wr = s.rotation;
-                t.SetParentQuiet(parent);
-                t.position = wp;
-                t.rotation = wr;
+                t.position = s.position;
+                t.rotation = s.rotation;
             }
             Refresh(dstRoot);
             return map[original];
@@ -977,7 +921,6 @@ namespace UnityEngine
             GameObject dst = new GameObject(src.name);
             dst.m_ActiveSelf = src.m_ActiveSelf;
             dst.tag = src.tag;
-            dst.layer = src.layer;
             map[src] = dst;
             map[src.transform] = dst.transform;
             pairs.Add((src.transform, dst.transform));

@@ -11,10 +11,6 @@ namespace UnityEngine
         internal bool m_IsPrefab;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -25,14 +21,6 @@ namespace UnityEngine
             Engine.Register(t);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type type in components)
-            {
-                AddComponent(type);
-            }
-        }
-
         public Transform transform => (Transform)m_Components[0];
         public GameObject gameObject => this;
 
@@ -41,8 +29,6 @@ namespace UnityEngine
             get => m_Tag;
             set => m_Tag = value ?? "Untagged";
         }
-
-        public int layer { get; set; }
 
         public bool activeSelf => m_ActiveSelf;
 
@@ -77,20 +63,16 @@ namespace UnityEngine
             Engine.Refresh(this);
         }
 
-        public bool CompareTag(string tag) => m_Tag == tag;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type componentType)
         {
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                Type t = req.m_Type0;
+                if (t != null && GetComponent(t) == null)
                 {
-                    if (t != null && GetComponent(t) == null)
-                    {
-                        AddComponent(t);
-                    }
+                    AddComponent(t);
                 }
             }
             Component c = AddComponentQuiet(componentType);
@@ -136,12 +118,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -176,68 +152,6 @@ namespace UnityEngine
             }
             return default;
         }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            CollectInChildren(list, includeInactive);
-            return list.ToArray();
-        }
-
-        void CollectInChildren<T>(List<T> list, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy)
-            {
-                return;
-            }
-            list.AddRange(GetComponents<T>());
-            foreach (Transform child in transform.m_Children)
-            {
-                child.m_GameObject.CollectInChildren(list, includeInactive);
-            }
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            for (Transform t = transform; t != null; t = t.m_Parent)
-            {
-                GameObject go = t.m_GameObject;
-                if (includeInactive || go.activeInHierarchy)
-                {
-                    T found = go.GetComponent<T>();
-                    if (found != null)
-                    {
-                        return found;
-                    }
-                }
-            }
-            return default;
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            for (Transform t = transform; t != null; t = t.m_Parent)
-            {
-                GameObject go = t.m_GameObject;
-                if (includeInactive || go.activeInHierarchy)
-                {
-                    list.AddRange(go.GetComponents<T>());
-                }
-            }
-            return list.ToArray();
-        }
-
-        /// <summary>An active scene object by name, or by path "Parent/Child".</summary>
-        public static GameObject Find(string name) => Engine.Find(name);
-
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

@@ -1,7 +1,4 @@
-// Stand-in for the Unity engine: UnityEngine.Object (names, fake null, Instantiate, Destroy, Find).
-using System;
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine: UnityEngine.Object (names, fake null, Instantiate, Destroy).
 namespace UnityEngine
 {
     /// <summary>Base of everything the engine owns. A destroyed object compares equal to null.</summary>
@@ -21,8 +18,6 @@ namespace UnityEngine
             set => m_Name = value ?? "";
         }
 
-        public int GetInstanceID() => m_InstanceId;
-
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = a is null || a.m_Destroyed;
@@ -35,8 +30,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-
-        public static implicit operator bool(Object o) => !(o is null) && !o.m_Destroyed;
 
         public override bool Equals(object other)
         {
@@ -52,62 +45,12 @@ namespace UnityEngine
         public override string ToString() => m_Destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
         /// <summary>Clones the object's whole hierarchy; see Engine for the rules.</summary>
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false, null, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Engine.Clone(original, null, false, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Engine.Clone(original, parent, true, position, rotation);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
-            (T)Engine.Clone(original, parent, false, null, null);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Engine.Clone(original, parent, worldPositionStays, null, null);
-
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, false, null, null);
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Engine.Clone(original, null, false, position, rotation);
-
-        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, false, null, null);
+            (T)Engine.Clone(original, position, rotation);
 
         /// <summary>Destroys the object at the end of the frame (or after t seconds).</summary>
         public static void Destroy(Object obj, float t = 0f) => Engine.QueueDestroy(obj, t);
-
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (Object o in Engine.FindObjects(typeof(T)))
-            {
-                return (T)o;
-            }
-            return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in Engine.FindObjects(typeof(T)))
-            {
-                list.Add((T)o);
-            }
-            return list.ToArray();
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindObjects(type))
-            {
-                return o;
-            }
-            return null;
-        }
     }
 }
