@@ -14,24 +14,12 @@ namespace DG.Tweening
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.position.x, e =>
-            {
-                Vector3 p = target.position;
-                p.x = Lerp(start, endValue, e);
-                target.position = p;
-            });
+            return Axis(target, 0, endValue, duration, () => target.position, v => target.position = v);
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.position.y, e =>
-            {
-                Vector3 p = target.position;
-                p.y = Lerp(start, endValue, e);
-                target.position = p;
-            });
+            return Axis(target, 1, endValue, duration, () => target.position, v => target.position = v);
         }
 
         /// <summary>With snapping, every value put is rounded to whole numbers.</summary>
@@ -51,24 +39,12 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.localPosition.x, e =>
-            {
-                Vector3 p = target.localPosition;
-                p.x = Lerp(start, endValue, e);
-                target.localPosition = p;
-            });
+            return Axis(target, 0, endValue, duration, () => target.localPosition, v => target.localPosition = v);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.localPosition.y, e =>
-            {
-                Vector3 p = target.localPosition;
-                p.y = Lerp(start, endValue, e);
-                target.localPosition = p;
-            });
+            return Axis(target, 1, endValue, duration, () => target.localPosition, v => target.localPosition = v);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -84,13 +60,7 @@ namespace DG.Tweening
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            float start = 0f;
-            return Make(target, duration, () => start = target.localScale.y, e =>
-            {
-                Vector3 s = target.localScale;
-                s.y = Lerp(start, endValue, e);
-                target.localScale = s;
-            });
+            return Axis(target, 1, endValue, duration, () => target.localScale, v => target.localScale = v);
         }
 
         /// <summary>
@@ -164,6 +134,18 @@ namespace DG.Tweening
         private static Tweener Make(Transform target, float duration, Action onStart, Action<float> apply)
         {
             return TweenManager.Add(new Tweener(), target, duration, onStart, apply);
+        }
+
+        // Tweens one component (0 x, 1 y) of a vector to endValue, leaving the others as they are.
+        private static Tweener Axis(Transform target, int axis, float endValue, float duration, Func<Vector3> get, Action<Vector3> set)
+        {
+            float start = 0f;
+            return Make(target, duration, () => start = get()[axis], e =>
+            {
+                Vector3 v = get();
+                v[axis] = Lerp(start, endValue, e);
+                set(v);
+            });
         }
 
         // Each step adds only what the last step has not added yet.
