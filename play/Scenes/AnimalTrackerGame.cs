@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -29,8 +28,7 @@ public static partial class Scenes
         tracker.numberButtons = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
-            tracker.numberButtons[i] = Child(buttons, "button" + i, new Vector3(i - 4.5f, -4, 0));
-            tracker.numberButtons[i].AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
+            tracker.numberButtons[i] = Box(buttons, "button" + i, new Vector3(i - 4.5f, -4, 0), new Vector2(0.9f, 0.9f));
         }
 
         // Footprint i shows animal a's print (with its "mark", lit when question i is asked).
@@ -58,8 +56,7 @@ public static partial class Scenes
         tracker.animalPictures = new ObjectSequence[3];
         for (int i = 0; i < 3; i++)
         {
-            GameObject picture = Child(pictures, "picture" + i, new Vector3(i * 3 - 3, -1, 0));
-            picture.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+            GameObject picture = Box(pictures, "picture" + i, new Vector3(i * 3 - 3, -1, 0), new Vector2(2, 2));
             foreach (string animal in animals)
             {
                 Child(picture, animal, picture.transform.position);
@@ -67,37 +64,9 @@ public static partial class Scenes
             tracker.animalPictures[i] = picture.AddComponent<ObjectSequence>();
         }
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(6 + i, 4, 0));
-        }
-        tracker.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject effect = new GameObject("goodEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        tracker.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
-
-        tracker.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        tracker.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
-
-        // A number showing one of its digit children "0".."9".
-        static ObjectSequence Digits(GameObject parent, string name, Vector3 at)
-        {
-            GameObject holder = Child(parent, name, at);
-            for (int d = 0; d < 10; d++)
-            {
-                Child(holder, d.ToString(), at);
-            }
-            return holder.AddComponent<ObjectSequence>();
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
-        }
+        tracker.lifeHUD = Lives(6, 4);
+        tracker.goodEffectPrefab = Effect("goodEffect", 1f);
+        tracker.goodFX = Clip("goodFX");
+        tracker.badFX = Clip("badFX");
     }
 }

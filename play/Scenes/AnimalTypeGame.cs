@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -27,42 +26,19 @@ public static partial class Scenes
         typeGame.targets = new GameObject[types.Length];
         for (int i = 0; i < types.Length; i++)
         {
-            typeGame.targets[i] = Child(targets, types[i], new Vector3(i * 3 - 4.5f, -3, 0));
-            typeGame.targets[i].AddComponent<BoxCollider2D>().size = new Vector2(2.5f, 2);
+            typeGame.targets[i] = Box(targets, types[i], new Vector3(i * 3 - 4.5f, -3, 0), new Vector2(2.5f, 2));
         }
 
         GameObject shown = new GameObject("Animals");
         typeGame.animalHolders = new ObjectSequence[types.Length];
         for (int i = 0; i < types.Length; i++)
         {
-            GameObject holder = Child(shown, types[i], new Vector3(0, 1, 0));
-            foreach (string animal in animals[i])
-            {
-                Child(holder, animal, holder.transform.position);
-            }
-            typeGame.animalHolders[i] = holder.AddComponent<ObjectSequence>();
+            typeGame.animalHolders[i] = Sequence(shown, types[i], new Vector3(0, 1, 0), animals[i]);
         }
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(6 + i, 4, 0));
-        }
-        typeGame.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject effect = new GameObject("goodEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        typeGame.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
-
-        typeGame.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        typeGame.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
-        }
+        typeGame.lifeHUD = Lives(6, 4);
+        typeGame.goodEffectPrefab = Effect("goodEffect", 1f);
+        typeGame.goodFX = Clip("goodFX");
+        typeGame.badFX = Clip("badFX");
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EduUtils.GameUtil;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -21,7 +20,7 @@ public static partial class Scenes
         {
             for (int c = 0; c < size; c++)
             {
-                Child(gridObject, "r" + r + "c" + c, new Vector3(c, -r, 0)).AddComponent<BoxCollider2D>().size = Vector2.one;
+                Box(gridObject, "r" + r + "c" + c, new Vector3(c, -r, 0), Vector2.one);
             }
         }
         GridRep grid = gridObject.AddComponent<GridRep>();
@@ -42,43 +41,19 @@ public static partial class Scenes
         string[] words = { "down", "up", "left", "right" };
         for (int i = 0; i < words.Length; i++)
         {
-            bunnyMove.speechFX[i] = AudioClip.Create(words[i], 22050, 1, 44100, false);
+            bunnyMove.speechFX[i] = Clip(words[i], 22050);
         }
-        bunnyMove.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        bunnyMove.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
+        bunnyMove.goodFX = Clip("goodFX");
+        bunnyMove.badFX = Clip("badFX");
 
         bunnyMove.stars = new ObjectSequence[bunnyMove.directionsToGive.Length];
         for (int q = 0; q < bunnyMove.stars.Length; q++)
         {
-            GameObject star = Child(null, "star" + q, new Vector3(5, -q, 0));
-            Child(star, "empty", star.transform.position);
-            Child(star, "full", star.transform.position);
-            bunnyMove.stars[q] = star.AddComponent<ObjectSequence>();
+            bunnyMove.stars[q] = Sequence(null, "star" + q, new Vector3(5, -q, 0), new[] { "empty", "full" });
         }
 
-        bunnyMove.relistenButton = Child(null, "relisten", new Vector3(-2, 0, 0));
-        bunnyMove.relistenButton.AddComponent<BoxCollider2D>().size = Vector2.one;
-
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(-2 + i, 2, 0));
-        }
-        bunnyMove.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject effect = new GameObject("goodEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 0.5f;
-        bunnyMove.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            if (parent != null)
-            {
-                go.transform.parent = parent.transform;
-            }
-            go.transform.position = at;
-            return go;
-        }
+        bunnyMove.relistenButton = Box(null, "relisten", new Vector3(-2, 0, 0), Vector2.one);
+        bunnyMove.lifeHUD = Lives(-2, 2);
+        bunnyMove.goodEffectPrefab = Effect("goodEffect", 0.5f);
     }
 }

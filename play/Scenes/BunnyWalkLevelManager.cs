@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -18,9 +17,7 @@ public static partial class Scenes
         bunnyPrefab.defaultState = "idle";
         Engine.MakePrefab(bunnyObject);
 
-        GameObject effect = new GameObject("carrotEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 0.5f;
-        ParticleSystemCleaner carrotEffect = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
+        ParticleSystemCleaner carrotEffect = Effect("carrotEffect", 0.5f);
 
         manager.levels = new BunnyWalkLevel[]
         {
@@ -28,18 +25,10 @@ public static partial class Scenes
             Level("level2", new[] { "C..X", "SX.D", "..C." }),
         };
 
-        manager.replayButton = new GameObject("replay");
-        manager.replayButton.transform.position = new Vector3(-3, 0, 0);
-        manager.replayButton.AddComponent<BoxCollider2D>().size = Vector2.one;
-
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(-3 + i, 2, 0));
-        }
-        manager.lifeHUD = lives.AddComponent<LifeHUD>();
-        manager.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        manager.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
+        manager.replayButton = Box(null, "replay", new Vector3(-3, 0, 0), Vector2.one);
+        manager.lifeHUD = Lives(-3, 2);
+        manager.goodFX = Clip("goodFX");
+        manager.badFX = Clip("badFX");
 
         // A level prefab: its grid's cells in row-major order, each with a 1 x 1 collider, the hidden
         // highlight (walked), door and carrot, and "tiles" (dark, light, two rock pictures).
@@ -52,18 +41,13 @@ public static partial class Scenes
                 for (int c = 0; c < map[r].Length; c++)
                 {
                     char kind = map[r][c];
-                    GameObject cellObject = Child(gridObject, "r" + r + "c" + c, new Vector3(c, -r, 0));
-                    cellObject.AddComponent<BoxCollider2D>().size = Vector2.one;
+                    GameObject cellObject = Box(gridObject, "r" + r + "c" + c, new Vector3(c, -r, 0), Vector2.one);
                     BunnyWalkCell cell = cellObject.AddComponent<BunnyWalkCell>();
                     cell.highlight = Hidden(cellObject, "walked");
                     cell.door = Hidden(cellObject, "door");
                     cell.carrot = Hidden(cellObject, "carrot");
-                    GameObject tiles = Child(cellObject, "tiles", cellObject.transform.position);
-                    foreach (string tile in new[] { "dark", "light", "rock1", "rock2" })
-                    {
-                        Child(tiles, tile, cellObject.transform.position);
-                    }
-                    cell.renderSequeunce = tiles.AddComponent<ObjectSequence>();
+                    cell.renderSequeunce = Sequence(cellObject, "tiles", cellObject.transform.position,
+                        new[] { "dark", "light", "rock1", "rock2" });
                     cell.CType = kind == 'X' ? BunnyWalkCell.CellType.OBSTACLE
                         : (r + c) % 2 == 0 ? BunnyWalkCell.CellType.WALKABLE_LIGHT : BunnyWalkCell.CellType.WALKABLE_DARK;
                     cell.isSpawn = kind == 'S';
@@ -81,21 +65,6 @@ public static partial class Scenes
             level.carrotEffectPrefab = carrotEffect;
             Engine.MakePrefab(levelObject);
             return level;
-        }
-
-        static GameObject Hidden(GameObject parent, string name)
-        {
-            GameObject go = Child(parent, name, parent.transform.position);
-            go.SetActive(false);
-            return go;
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
         }
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -28,8 +27,7 @@ public static partial class Scenes
                 cell.highlights = new GameObject[4];
                 for (int h = 0; h < 4; h++)
                 {
-                    cell.highlights[h] = Child(cellObject, lines[h], cellObject.transform.position);
-                    cell.highlights[h].SetActive(false);
+                    cell.highlights[h] = Hidden(cellObject, lines[h]);
                 }
             }
         }
@@ -50,22 +48,16 @@ public static partial class Scenes
         connectFour.blueIndicators = Indicators("blueIndicators", cols);
         connectFour.redPiece = Piece("redJeton");
         connectFour.bluePiece = Piece("blueJeton");
-        connectFour.numbers = new ObjectSequence[] { Digits("blueScore", new Vector3(-2, 0, 0)), Digits("redScore", new Vector3(8, 0, 0)) };
-
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
+        connectFour.numbers = new ObjectSequence[]
         {
-            Child(lives, "life" + i, new Vector3(8 + i, 3, 0));
-        }
-        connectFour.lifeHUD = lives.AddComponent<LifeHUD>();
+            Digits(null, "blueScore", new Vector3(-2, 0, 0)),
+            Digits(null, "redScore", new Vector3(8, 0, 0)),
+        };
 
-        GameObject effect = new GameObject("goodEffect");
-        ParticleSystemCleaner cleaner = effect.AddComponent<ParticleSystemCleaner>();
-        cleaner.duration = 1f;
-        connectFour.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
-
-        connectFour.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        connectFour.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
+        connectFour.lifeHUD = Lives(8, 3);
+        connectFour.goodEffectPrefab = Effect("goodEffect", 1f);
+        connectFour.goodFX = Clip("goodFX");
+        connectFour.badFX = Clip("badFX");
 
         // One colour's column markers "col0".., each with a 1 x 1 collider above its column and an
         // inactive "highlight"; they start hidden, the human's turn shows them.
@@ -75,12 +67,10 @@ public static partial class Scenes
             ColIndicator[] indicators = new ColIndicator[cols];
             for (int c = 0; c < cols; c++)
             {
-                GameObject marker = Child(holder, "col" + c, new Vector3(c, 1.5f, 0));
-                marker.AddComponent<BoxCollider2D>().size = Vector2.one;
+                GameObject marker = Box(holder, "col" + c, new Vector3(c, 1.5f, 0), Vector2.one);
                 indicators[c] = marker.AddComponent<ColIndicator>();
                 indicators[c].colIndex = c;
-                indicators[c].highlight = Child(marker, "highlight", marker.transform.position);
-                indicators[c].highlight.SetActive(false);
+                indicators[c].highlight = Hidden(marker, "highlight");
                 marker.SetActive(false);
             }
             return indicators;
@@ -91,26 +81,6 @@ public static partial class Scenes
             Jeton piece = new GameObject(name).AddComponent<Jeton>();
             Engine.MakePrefab(piece.gameObject);
             return piece;
-        }
-
-        // A score display showing one of its digit children "0".."9".
-        static ObjectSequence Digits(string name, Vector3 at)
-        {
-            GameObject holder = new GameObject(name);
-            holder.transform.position = at;
-            for (int d = 0; d < 10; d++)
-            {
-                Child(holder, d.ToString(), at);
-            }
-            return holder.AddComponent<ObjectSequence>();
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
         }
     }
 }

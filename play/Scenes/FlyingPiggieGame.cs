@@ -1,7 +1,5 @@
 using UnityEngine;
 using EduUtils.Characters;
-using EduUtils.Interface;
-using EduUtils.Visual;
 
 public static partial class Scenes
 {
@@ -18,7 +16,7 @@ public static partial class Scenes
         FlyingPiggieGame game = new GameObject("FlyingPiggieGame").AddComponent<FlyingPiggieGame>();
 
         game.spawnPoint = Child(null, "spawnPoint", new Vector3(0, -5, 0)).transform;
-        GameObject pig = Box(null, "pig", game.spawnPoint.position, new Vector2(0.8f, 0.8f), false);
+        GameObject pig = Box(null, "pig", game.spawnPoint.position, new Vector2(0.8f, 0.8f));
         game.pig = pig.AddComponent<RocketChar>();
         game.pig.body = pig.AddComponent<Rigidbody2D>();
         game.pigAnimator = pig.AddComponent<Animator>();
@@ -34,39 +32,13 @@ public static partial class Scenes
             Box(null, "Hypno1", new Vector3(3, -1.5f, 0), new Vector2(1, 1), true),
             Box(null, "trampoline1", new Vector3(-1, 3.5f, 0), new Vector2(2, 0.4f), true),
         };
-        Box(null, "obstacle1", new Vector3(0, -0.5f, 0), new Vector2(2.4f, 0.6f), false);
-        Box(null, "obstacle2", new Vector3(3, 3.5f, 0), new Vector2(2.4f, 0.6f), false);
+        Box(null, "obstacle1", new Vector3(0, -0.5f, 0), new Vector2(2.4f, 0.6f));
+        Box(null, "obstacle2", new Vector3(3, 3.5f, 0), new Vector2(2.4f, 0.6f));
         Box(null, "ceiling", new Vector3(0, 9, 0), new Vector2(20, 1), true);
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(-8 + i, 8, 0));
-        }
-        game.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject explosion = new GameObject("explosion");
-        explosion.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        game.explosionPrefab = Engine.MakePrefab(explosion).GetComponent<ParticleSystemCleaner>();
-
-        game.goodFX = AudioClip.Create("goodFX", 22050, 1, 44100, false);
-        game.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
-
-        static GameObject Box(GameObject parent, string name, Vector3 at, Vector2 size, bool trigger)
-        {
-            GameObject go = Child(parent, name, at);
-            BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-            box.size = size;
-            box.isTrigger = trigger;
-            return go;
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent == null ? null : parent.transform;
-            go.transform.position = at;
-            return go;
-        }
+        game.lifeHUD = Lives(-8, 8);
+        game.explosionPrefab = Effect("explosion", 1f);
+        game.goodFX = Clip("goodFX", 22050);
+        game.badFX = Clip("badFX");
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -25,8 +24,7 @@ public static partial class Scenes
         GameObject game = new GameObject("FoodGroupdGame");
         FoodGroupdGame foodGroups = game.AddComponent<FoodGroupdGame>();
 
-        GameObject wheel = new GameObject("wheel");
-        wheel.transform.position = new Vector3(0, 2, 0);
+        GameObject wheel = Child(null, "wheel", new Vector3(0, 2, 0));
         foodGroups.wheel = wheel.transform;
         foodGroups.speechFX = new AudioClip[groups.Length];
         for (int i = 0; i < groups.Length; i++)
@@ -40,51 +38,19 @@ public static partial class Scenes
         foodGroups.buttons = new ObjectSequence[4];
         for (int b = 0; b < 4; b++)
         {
-            GameObject button = new GameObject("button" + b);
-            button.transform.position = new Vector3(-4.5f + 3 * b, -3, 0);
-            button.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+            GameObject button = Box(null, "button" + b, new Vector3(-4.5f + 3 * b, -3, 0), new Vector2(2, 2));
             for (int g = 0; g < groups.Length; g++)
             {
-                GameObject group = Child(button, groups[g], button.transform.position);
-                foreach (string food in foods[g])
-                {
-                    Child(group, food, button.transform.position);
-                }
-                group.AddComponent<ObjectSequence>();
+                Sequence(button, groups[g], button.transform.position, foods[g]);
             }
             foodGroups.buttons[b] = button.AddComponent<ObjectSequence>();
         }
 
-        foodGroups.relistenButton = new GameObject("relisten");
-        foodGroups.relistenButton.transform.position = new Vector3(5, 2, 0);
-        foodGroups.relistenButton.AddComponent<BoxCollider2D>().size = Vector2.one;
+        foodGroups.relistenButton = Box(null, "relisten", new Vector3(5, 2, 0), Vector2.one);
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(-5 + i, 4, 0));
-        }
-        foodGroups.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject effect = new GameObject("goodEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        foodGroups.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
-
+        foodGroups.lifeHUD = Lives(-5, 4);
+        foodGroups.goodEffectPrefab = Effect("goodEffect", 1f);
         foodGroups.goodFX = Clip("goodFX");
         foodGroups.badFX = Clip("badFX");
-
-        // One second of sound.
-        static AudioClip Clip(string name)
-        {
-            return AudioClip.Create(name, 44100, 1, 44100, false);
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
-        }
     }
 }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
-using EduUtils.Visual;
 
 public static partial class Scenes
 {
@@ -29,45 +27,13 @@ public static partial class Scenes
             Box(car, "wheelBack", new Vector3(-0.4f, -1.85f, 0), new Vector2(0.3f, 0.3f)).GetComponent<Collider2D>(),
             Box(car, "wheelFront", new Vector3(0.4f, -1.85f, 0), new Vector2(0.3f, 0.3f)).GetComponent<Collider2D>(),
         };
-        game.bumper = Box(car, "bumper", new Vector3(0.75f, -1.45f, 0), new Vector2(0.3f, 0.3f));
-        game.bumper.GetComponent<Collider2D>().isTrigger = true;
+        game.bumper = Box(car, "bumper", new Vector3(0.75f, -1.45f, 0), new Vector2(0.3f, 0.3f), true);
 
-        float[] checkPoints = { 7, 12, 20 };
-        game.checkPoints = new GameObject[checkPoints.Length];
-        for (int i = 0; i < checkPoints.Length; i++)
-        {
-            game.checkPoints[i] = Child(null, "checkpoint" + (i + 1), new Vector3(checkPoints[i], -1, 0));
-            Child(game.checkPoints[i], "reached", new Vector3(checkPoints[i], 0, 0)).SetActive(false);
-        }
-
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(-6 + i, 4, 0));
-        }
-        game.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject explosion = new GameObject("explosion");
-        explosion.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        game.explosionPrefab = Engine.MakePrefab(explosion).GetComponent<ParticleSystemCleaner>();
-
-        game.clickFX = AudioClip.Create("clickFX", 22050, 1, 44100, false);
-        game.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        game.boomFX = AudioClip.Create("boomFX", 44100, 1, 44100, false);
-
-        static GameObject Box(GameObject parent, string name, Vector3 at, Vector2 size)
-        {
-            GameObject go = Child(parent, name, at);
-            go.AddComponent<BoxCollider2D>().size = size;
-            return go;
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent == null ? null : parent.transform;
-            go.transform.position = at;
-            return go;
-        }
+        game.checkPoints = CheckPoints(7, 12, 20);
+        game.lifeHUD = Lives(-6, 4);
+        game.explosionPrefab = Effect("explosion", 1f);
+        game.clickFX = Clip("clickFX", 22050);
+        game.goodFX = Clip("goodFX");
+        game.boomFX = Clip("boomFX");
     }
 }

@@ -13,40 +13,25 @@ public static partial class Scenes
         float[] groundTo = { 4, 12, 20, 28 };
         for (int i = 0; i < groundFrom.Length; i++)
         {
-            GameObject ground = Child(null, "ground", new Vector3((groundFrom[i] + groundTo[i]) / 2, -2.5f, 0));
-            ground.AddComponent<BoxCollider2D>().size = new Vector2(groundTo[i] - groundFrom[i], 1);
+            Box(null, "ground", new Vector3((groundFrom[i] + groundTo[i]) / 2, -2.5f, 0),
+                new Vector2(groundTo[i] - groundFrom[i], 1));
         }
 
         // A kick of 400 over one 0.02 s step leaves the floor at about 7.8 m/s: a bounce of about 3 m lasting 1.6 s,
         // in which a held button carries the sheep 2.4 m.
-        GameObject sheep = Child(null, "sheep", new Vector3(-2, 0, 0));
-        sheep.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
+        GameObject sheep = Box(null, "sheep", new Vector3(-2, 0, 0), new Vector2(0.8f, 0.8f));
         sheep.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
         sheep.AddComponent<Animator>().defaultState = "up";
         JumpySheepControler game = sheep.AddComponent<JumpySheepControler>();
         game.jumpForce = 400;
         game.xSpeed = 1.5f;
 
-        float[] checkPoints = { 7, 15, 25 };
-        game.checkPoints = new GameObject[checkPoints.Length];
-        for (int i = 0; i < checkPoints.Length; i++)
-        {
-            game.checkPoints[i] = Child(null, "checkpoint" + (i + 1), new Vector3(checkPoints[i], -1, 0));
-            Child(game.checkPoints[i], "reached", new Vector3(checkPoints[i], 0, 0)).SetActive(false);
-        }
+        game.checkPoints = CheckPoints(7, 15, 25);
 
         game.ghostPrefab = Engine.MakePrefab(new GameObject("ghost"));
 
-        game.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
-        game.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        game.boingFX = AudioClip.Create("boingFX", 11025, 1, 44100, false);
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent == null ? null : parent.transform;
-            go.transform.position = at;
-            return go;
-        }
+        game.badFX = Clip("badFX");
+        game.goodFX = Clip("goodFX");
+        game.boingFX = Clip("boingFX", 11025);
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -24,14 +23,11 @@ public static partial class Scenes
         game.numberButtons = new GameObject[9];
         for (int n = 1; n <= 9; n++)
         {
-            GameObject button = Child(buttons, "button" + n, new Vector3(n - 6, -3, 0));
-            button.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
-            game.numberButtons[n - 1] = button;
+            game.numberButtons[n - 1] = Box(buttons, "button" + n, new Vector3(n - 6, -3, 0), new Vector2(0.9f, 0.9f));
         }
 
         // The shackle stays; the body with its wheels is tweened down to local (0, -1.07).
-        GameObject lockObject = new GameObject("lock");
-        lockObject.transform.position = new Vector3(6, 0, 0);
+        GameObject lockObject = Child(null, "lock", new Vector3(6, 0, 0));
         Child(lockObject, "shackle", new Vector3(6, 1, 0));
         GameObject body = Child(lockObject, "lockBody", new Vector3(6, 0, 0));
         game.lockBody = body.transform;
@@ -45,42 +41,9 @@ public static partial class Scenes
         }
         game.selector = selector.AddComponent<ObjectSequence>();
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(-7 + i, 4, 0));
-        }
-        game.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject effect = new GameObject("goodEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        game.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
-
-        game.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        game.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
-
-        // A display showing one of its digit children "0".."9" (child index = value).
-        static ObjectSequence Digits(GameObject parent, string name, Vector3 at)
-        {
-            GameObject holder = new GameObject(name);
-            if (parent != null)
-            {
-                holder.transform.parent = parent.transform;
-            }
-            holder.transform.position = at;
-            for (int d = 0; d < 10; d++)
-            {
-                Child(holder, d.ToString(), at);
-            }
-            return holder.AddComponent<ObjectSequence>();
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
-        }
+        game.lifeHUD = Lives(-7, 4);
+        game.goodEffectPrefab = Effect("goodEffect", 1f);
+        game.goodFX = Clip("goodFX");
+        game.badFX = Clip("badFX");
     }
 }

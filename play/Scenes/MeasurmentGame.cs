@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -12,6 +11,7 @@ public static partial class Scenes
     public static void MeasurmentGame()
     {
         string[] rows = { "cubes", "clips", "spans" };
+        string[] answers = { "n1", "n2", "n3", "n4", "n5", "n6", "n7", "n8", "n9" };
 
         MeasurmentGame game = new GameObject("MeasurmentGame").AddComponent<MeasurmentGame>();
 
@@ -19,9 +19,7 @@ public static partial class Scenes
         game.numberButtons = new GameObject[9];
         for (int n = 1; n <= 9; n++)
         {
-            GameObject button = Child(buttons, n.ToString(), new Vector3(n - 5, -3.5f, 0));
-            button.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.9f);
-            game.numberButtons[n - 1] = button;
+            game.numberButtons[n - 1] = Box(buttons, n.ToString(), new Vector3(n - 5, -3.5f, 0), new Vector2(0.9f, 0.9f));
         }
 
         game.setParents = new GameObject[] { new GameObject("firstSet"), new GameObject("secondSet") };
@@ -32,30 +30,14 @@ public static partial class Scenes
         game.numbers = new ObjectSequence[rows.Length];
         for (int r = 0; r < rows.Length; r++)
         {
-            game.highlights[r] = new GameObject(rows[r] + "Highlight");
-            game.highlights[r].transform.position = new Vector3(-6, 2 - 1.5f * r, 0);
-            GameObject answer = new GameObject(rows[r] + "Answer");
-            answer.transform.position = new Vector3(6, 2 - 1.5f * r, 0);
-            for (int v = 1; v <= 9; v++)
-            {
-                Child(answer, "n" + v, answer.transform.position);
-            }
-            game.numbers[r] = answer.AddComponent<ObjectSequence>();
+            game.highlights[r] = Child(null, rows[r] + "Highlight", new Vector3(-6, 2 - 1.5f * r, 0));
+            game.numbers[r] = Sequence(null, rows[r] + "Answer", new Vector3(6, 2 - 1.5f * r, 0), answers);
         }
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(-7 + i, 4, 0));
-        }
-        game.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject effect = new GameObject("goodEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        game.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
-
-        game.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        game.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
+        game.lifeHUD = Lives(-7, 4);
+        game.goodEffectPrefab = Effect("goodEffect", 1f);
+        game.goodFX = Clip("goodFX");
+        game.badFX = Clip("badFX");
 
         // Things under parent, each with one row per unit holding that many unit children.
         static MeasurmentElement[] Set(GameObject parent, string[] rows, params (string name, int a, int b, int c)[] things)
@@ -78,14 +60,6 @@ public static partial class Scenes
                 }
             }
             return set;
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
         }
     }
 }

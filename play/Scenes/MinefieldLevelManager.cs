@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -17,13 +16,8 @@ public static partial class Scenes
 
         string[] faces = { "red", "blue", "green", "yellow" };
 
-        GameObject flagObject = new GameObject("flag");
-        foreach (string face in faces)
-        {
-            Child(flagObject, face, Vector3.zero);
-        }
-        ObjectSequence flagPrefab = flagObject.AddComponent<ObjectSequence>();
-        Engine.MakePrefab(flagObject);
+        ObjectSequence flagPrefab = Sequence(null, "flag", Vector3.zero, faces);
+        Engine.MakePrefab(flagPrefab.gameObject);
 
         GameObject mouse = new GameObject("mouse");
         Animator animator = mouse.AddComponent<Animator>();
@@ -31,9 +25,7 @@ public static partial class Scenes
         animator.enabled = false;
         Engine.MakePrefab(mouse);
 
-        GameObject explosion = new GameObject("explosion");
-        explosion.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        ParticleSystemCleaner explosionPrefab = Engine.MakePrefab(explosion).GetComponent<ParticleSystemCleaner>();
+        ParticleSystemCleaner explosionPrefab = Effect("explosion", 1f);
 
         // S spawn, E exit, B bomb.
         manager.levels = new MinefieldLevel[]
@@ -42,20 +34,12 @@ public static partial class Scenes
             Level("level1", new[] { "..B.E", ".B...", "...B.", "B....", "S...." }),
         };
 
-        manager.replayButton = new GameObject("replay");
-        manager.replayButton.transform.position = new Vector3(8, 2, 0);
-        manager.replayButton.AddComponent<BoxCollider2D>().size = Vector2.one;
+        manager.replayButton = Box(null, "replay", new Vector3(8, 2, 0), Vector2.one);
+        manager.lifeHUD = Lives(-3, 2);
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(-3 + i, 2, 0));
-        }
-        manager.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        manager.clickFX = AudioClip.Create("clickFX", 4410, 1, 44100, false);
-        manager.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        manager.boomFX = AudioClip.Create("boomFX", 44100, 1, 44100, false);
+        manager.clickFX = Clip("clickFX", 4410);
+        manager.goodFX = Clip("goodFX");
+        manager.boomFX = Clip("boomFX");
 
         MinefieldLevel Level(string name, string[] map)
         {
@@ -69,8 +53,7 @@ public static partial class Scenes
             {
                 for (int c = 0; c < cols; c++)
                 {
-                    GameObject cellObject = Child(gridObject, "r" + r + "c" + c, new Vector3(c, -r, 0));
-                    cellObject.AddComponent<BoxCollider2D>().size = Vector2.one;
+                    GameObject cellObject = Box(gridObject, "r" + r + "c" + c, new Vector3(c, -r, 0), Vector2.one);
                     MinefieldCell cell = cellObject.AddComponent<MinefieldCell>();
                     cell.isSpawn = map[r][c] == 'S';
                     cell.isExit = map[r][c] == 'E';
@@ -88,8 +71,8 @@ public static partial class Scenes
             {
                 level.flags[i] = Sequence(root, "flag" + i, new Vector3(7, -i, 0), faces);
                 level.flags[i].CurrentChildIndex = i;
-                level.rowIndicators[i] = Sequence(root, "rowClue" + i, new Vector3(-3, -i, 0), Digits(rows));
-                level.colIndicators[i] = Sequence(root, "colClue" + i, new Vector3(-2, -i, 0), Digits(cols));
+                level.rowIndicators[i] = Sequence(root, "rowClue" + i, new Vector3(-3, -i, 0), DigitNames(rows));
+                level.colIndicators[i] = Sequence(root, "colClue" + i, new Vector3(-2, -i, 0), DigitNames(cols));
             }
 
             level.flagPrefab = flagPrefab;
@@ -99,7 +82,7 @@ public static partial class Scenes
             return level;
         }
 
-        static string[] Digits(int count)
+        static string[] DigitNames(int count)
         {
             string[] digits = new string[count];
             for (int d = 0; d < count; d++)
@@ -107,25 +90,6 @@ public static partial class Scenes
                 digits[d] = d.ToString();
             }
             return digits;
-        }
-
-        // An ObjectSequence whose children are the named images.
-        static ObjectSequence Sequence(GameObject parent, string name, Vector3 at, string[] images)
-        {
-            GameObject holder = Child(parent, name, at);
-            foreach (string image in images)
-            {
-                Child(holder, image, at);
-            }
-            return holder.AddComponent<ObjectSequence>();
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
         }
     }
 }

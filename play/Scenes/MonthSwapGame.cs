@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -24,16 +23,8 @@ public static partial class Scenes
             swapGame.monthButtons[i] = Button("slot" + (i + 1), null, new Vector3(2 * (i % 4), -2 * (i / 4), 0), months, true);
         }
 
-        swapGame.checkButton = new GameObject("check");
-        swapGame.checkButton.transform.position = new Vector3(10, 0, 0);
-        swapGame.checkButton.AddComponent<BoxCollider2D>().size = new Vector2(2, 1);
-
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(9 + i, 3, 0));
-        }
-        swapGame.lifeHUD = lives.AddComponent<LifeHUD>();
+        swapGame.checkButton = Box(null, "check", new Vector3(10, 0, 0), new Vector2(2, 1));
+        swapGame.lifeHUD = Lives(9, 3);
 
         GameObject cover = new GameObject("MonthCover");
         MonthCoverSubGame subGame = cover.AddComponent<MonthCoverSubGame>();
@@ -50,26 +41,22 @@ public static partial class Scenes
             page.SetActive(false);
             subGame.seasons[s] = level;
         }
-        GameObject effect = new GameObject("goodEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        subGame.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
+        subGame.goodEffectPrefab = Effect("goodEffect", 1f);
         cover.SetActive(false);
         swapGame.coverSubGame = subGame;
 
-        swapGame.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        swapGame.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
-        swapGame.clickFX = AudioClip.Create("clickFX", 22050, 1, 44100, false);
+        swapGame.goodFX = Clip("goodFX");
+        swapGame.badFX = Clip("badFX");
+        swapGame.clickFX = Clip("clickFX", 22050);
 
         // A clickable ObjectSequence over one picture child per name; a month button's first child is
         // its highlight, kept out of the sequence's children.
         static ObjectSequence Button(string name, GameObject parent, Vector3 at, string[] pictures, bool highlight)
         {
-            GameObject button = parent == null ? new GameObject(name) : Child(parent, name, at);
-            button.transform.position = at;
-            button.AddComponent<BoxCollider2D>().size = new Vector2(1.8f, 1.8f);
+            GameObject button = Box(parent, name, at, new Vector2(1.8f, 1.8f));
             if (highlight)
             {
-                Child(button, "highlight", at).SetActive(false);
+                Hidden(button, "highlight");
             }
             ObjectSequence sequence = button.AddComponent<ObjectSequence>();
             sequence.children = new GameObject[pictures.Length];
@@ -78,14 +65,6 @@ public static partial class Scenes
                 sequence.children[p] = Child(button, pictures[p], at);
             }
             return sequence;
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
         }
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -15,52 +14,27 @@ public static partial class Scenes
 
         OrderedShroomsGame game = new GameObject("OrderedShroomsGame").AddComponent<OrderedShroomsGame>();
 
-        game.upperCorner = new GameObject("upperCorner").transform;
-        game.upperCorner.position = new Vector3(-7, 3, 0);
-        game.lowerCorner = new GameObject("lowerCorner").transform;
-        game.lowerCorner.position = new Vector3(7, -3.5f, 0);
+        game.upperCorner = Child(null, "upperCorner", new Vector3(-7, 3, 0)).transform;
+        game.lowerCorner = Child(null, "lowerCorner", new Vector3(7, -3.5f, 0)).transform;
 
         // Colliders of 1.5 x 1.5 cannot overlap at the game's 2.5 spacing.
-        GameObject shroom = new GameObject("OrderedShroom");
-        shroom.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
+        GameObject shroom = Box(null, "OrderedShroom", Vector3.zero, new Vector2(1.5f, 1.5f));
         OrderedShroom prefab = shroom.AddComponent<OrderedShroom>();
         prefab.shrooms = new TweenCallbackHelper[colours.Length];
         for (int i = 0; i < colours.Length; i++)
         {
-            GameObject graphic = Child(shroom, colours[i] + "Shroom");
+            GameObject graphic = Child(shroom, colours[i] + "Shroom", Vector3.zero);
             prefab.shrooms[i] = graphic.AddComponent<TweenCallbackHelper>();
             graphic.SetActive(false);
         }
-        GameObject digits = Child(shroom, "digits");
-        for (int d = 0; d < 10; d++)
-        {
-            Child(digits, d.ToString());
-        }
-        prefab.digits = digits.AddComponent<ObjectSequence>();
-        digits.SetActive(false);
-        prefab.highlight = Child(shroom, "highlight");
-        prefab.highlight.SetActive(false);
+        prefab.digits = Digits(shroom, "digits", Vector3.zero);
+        prefab.digits.gameObject.SetActive(false);
+        prefab.highlight = Hidden(shroom, "highlight");
         game.shroomPrefab = Engine.MakePrefab(shroom).GetComponent<OrderedShroom>();
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i).transform.position = new Vector3(-7 + i, 4.5f, 0);
-        }
-        game.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject effect = new GameObject("goodEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        game.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
-
-        game.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        game.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
-
-        static GameObject Child(GameObject parent, string name)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            return go;
-        }
+        game.lifeHUD = Lives(-7, 4.5f);
+        game.goodEffectPrefab = Effect("goodEffect", 1f);
+        game.goodFX = Clip("goodFX");
+        game.badFX = Clip("badFX");
     }
 }

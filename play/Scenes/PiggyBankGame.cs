@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -22,8 +21,7 @@ public static partial class Scenes
         {
             float x = -4 + 4 * b;
             piggyGame.piggyBanks[b] = Bank(values[b], new Vector3(x, 2, 0));
-            piggyGame.spawnPoints[b] = new GameObject("spawn" + values[b]).transform;
-            piggyGame.spawnPoints[b].position = new Vector3(x, -0.5f, 0);
+            piggyGame.spawnPoints[b] = Child(null, "spawn" + values[b], new Vector3(x, -0.5f, 0)).transform;
         }
 
         GameObject bubble = new GameObject("qBubble");
@@ -33,28 +31,18 @@ public static partial class Scenes
         }
         piggyGame.qBubble = bubble.AddComponent<ObjectSequence>();
 
-        piggyGame.checkButton = new GameObject("check");
-        piggyGame.checkButton.transform.position = new Vector3(8, 0, 0);
-        piggyGame.checkButton.AddComponent<BoxCollider2D>().size = new Vector2(2, 1);
+        piggyGame.checkButton = Box(null, "check", new Vector3(8, 0, 0), new Vector2(2, 1));
+        piggyGame.lifeHUD = Lives(7, 5);
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(7 + i, 5, 0));
-        }
-        piggyGame.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        piggyGame.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        piggyGame.badFX = AudioClip.Create("badFX", 44100, 1, 44100, false);
-        piggyGame.clickFX = AudioClip.Create("clickFX", 22050, 1, 44100, false);
+        piggyGame.goodFX = Clip("goodFX");
+        piggyGame.badFX = Clip("badFX");
+        piggyGame.clickFX = Clip("clickFX", 22050);
 
         // A bank of one value holding ten notes (the first bank is set to 4 by each question). It sits
         // at z = -1, in front of the notes that fly out of it, so clicks on it always take a note.
         static PiggyBank Bank(int value, Vector3 at)
         {
-            GameObject bankObject = new GameObject("bank" + value);
-            bankObject.transform.position = new Vector3(at.x, at.y, -1);
-            bankObject.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+            GameObject bankObject = Box(null, "bank" + value, new Vector3(at.x, at.y, -1), new Vector2(2, 2));
             PiggyBank bank = bankObject.AddComponent<PiggyBank>();
             bank.value = value;
             bank.synbols = new GameObject[10];
@@ -73,14 +61,6 @@ public static partial class Scenes
             bank.notePrefab.value = value;
             Engine.MakePrefab(note);
             return bank;
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
         }
     }
 }

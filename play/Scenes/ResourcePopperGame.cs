@@ -22,9 +22,7 @@ public static partial class Scenes
         {
             for (int c = 0; c < cols; c++)
             {
-                GameObject cell = Child(gridObject, "r" + r + "c" + c, new Vector3(c, -r, 0));
-                cell.AddComponent<BoxCollider2D>().size = Vector2.one;
-                cell.AddComponent<ResourceCell>();
+                Box(gridObject, "r" + r + "c" + c, new Vector3(c, -r, 0), Vector2.one).AddComponent<ResourceCell>();
             }
         }
         ResourceGrid grid = gridObject.AddComponent<ResourceGrid>();
@@ -48,38 +46,22 @@ public static partial class Scenes
         popper.goodEffectPrefabs = new ParticleSystemCleaner[types.Length];
         for (int t = 0; t < types.Length; t++)
         {
-            GameObject bar = new GameObject(types[t] + "Bar");
-            bar.transform.position = new Vector3(4 * t, 2, 0);
+            GameObject bar = Child(null, types[t] + "Bar", new Vector3(4 * t, 2, 0));
             bar.transform.localScale = new Vector3(3, 0.5f, 1);
             popper.bars[t] = bar.AddComponent<ScalingBar>();
-
-            GameObject effect = new GameObject(types[t] + "Effect");
-            ParticleSystemCleaner cleaner = effect.AddComponent<ParticleSystemCleaner>();
-            cleaner.duration = 0.5f;
-            popper.goodEffectPrefabs[t] = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
+            popper.goodEffectPrefabs[t] = Effect(types[t] + "Effect", 0.5f);
         }
 
         // Child 0 is the button's normal look, child 1 its look while a forced push cools down.
-        GameObject button = new GameObject("pushButton");
-        button.transform.position = new Vector3(16.5f, -3, 0);
-        button.AddComponent<BoxCollider2D>().size = new Vector2(2, 2);
+        GameObject button = Box(null, "pushButton", new Vector3(16.5f, -3, 0), new Vector2(2, 2));
         Child(button, "ready", button.transform.position);
         Child(button, "pressed", button.transform.position);
         popper.pushButton = button.AddComponent<ObjectSequence>();
 
-        popper.fallHolder = new GameObject("fallHolder");
-        popper.fallHolder.transform.position = new Vector3(-0.5f, -rows + 0.5f, 0);
+        popper.fallHolder = Child(null, "fallHolder", new Vector3(-0.5f, -rows + 0.5f, 0));
 
-        popper.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
-        popper.badFX = AudioClip.Create("badFX", 88200, 1, 44100, false);
-        popper.clickFX = AudioClip.Create("clickFX", 11025, 1, 44100, false);
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
-        }
+        popper.goodFX = Clip("goodFX");
+        popper.badFX = Clip("badFX", 88200);
+        popper.clickFX = Clip("clickFX", 11025);
     }
 }

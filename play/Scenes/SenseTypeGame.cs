@@ -1,5 +1,4 @@
 using UnityEngine;
-using EduUtils.Interface;
 using EduUtils.Visual;
 
 public static partial class Scenes
@@ -29,14 +28,11 @@ public static partial class Scenes
         senseType.speechFX = new AudioClip[senses.Length * 2];
         for (int s = 0; s < senses.Length; s++)
         {
-            GameObject button = new GameObject(senses[s]);
-            button.transform.position = new Vector3(-4 + 2 * s, -3, 0);
-            button.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f);
+            GameObject button = Box(null, senses[s], new Vector3(-4 + 2 * s, -3, 0), new Vector2(1.5f, 1.5f));
             Child(button, "anim", button.transform.position).AddComponent<Animator>().defaultState = "idle";
             senseType.senseButtons[s] = button;
 
-            GameObject holder = new GameObject("question");
-            holder.transform.position = new Vector3(0, 2, 0);
+            GameObject holder = Child(null, "question", new Vector3(0, 2, 0));
             for (int q = 0; q < pictures[s].Length; q++)
             {
                 Child(holder, pictures[s][q], holder.transform.position);
@@ -45,36 +41,11 @@ public static partial class Scenes
             senseType.senseQuestionsHolders[s] = holder.AddComponent<ObjectSequence>();
         }
 
-        senseType.relistenButton = new GameObject("relisten");
-        senseType.relistenButton.transform.position = new Vector3(4, 2, 0);
-        senseType.relistenButton.AddComponent<BoxCollider2D>().size = Vector2.one;
+        senseType.relistenButton = Box(null, "relisten", new Vector3(4, 2, 0), Vector2.one);
 
-        GameObject lives = new GameObject("LifeHUD");
-        for (int i = 0; i < 3; i++)
-        {
-            Child(lives, "life" + i, new Vector3(-5 + i, 4, 0));
-        }
-        senseType.lifeHUD = lives.AddComponent<LifeHUD>();
-
-        GameObject effect = new GameObject("goodEffect");
-        effect.AddComponent<ParticleSystemCleaner>().duration = 1f;
-        senseType.goodEffectPrefab = Engine.MakePrefab(effect).GetComponent<ParticleSystemCleaner>();
-
+        senseType.lifeHUD = Lives(-5, 4);
+        senseType.goodEffectPrefab = Effect("goodEffect", 1f);
         senseType.goodFX = Clip("goodFX");
         senseType.badFX = Clip("badFX");
-
-        // One second of sound.
-        static AudioClip Clip(string name)
-        {
-            return AudioClip.Create(name, 44100, 1, 44100, false);
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent.transform;
-            go.transform.position = at;
-            return go;
-        }
     }
 }

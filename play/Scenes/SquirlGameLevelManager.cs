@@ -14,8 +14,8 @@ public static partial class Scenes
         Camera.main.gameObject.AddComponent<EDUCam>();
 
         SquirlGameLevelManager game = new GameObject("SquirlGameLevelManager").AddComponent<SquirlGameLevelManager>();
-        game.clickFX = AudioClip.Create("clickFX", 22050, 1, 44100, false);
-        game.goodFX = AudioClip.Create("goodFX", 44100, 1, 44100, false);
+        game.clickFX = Clip("clickFX", 22050);
+        game.goodFX = Clip("goodFX");
         game.replayButton = Box(null, "replay", new Vector3(-7, 4, 0), Vector2.one);
 
         GameObject squirrel = Box(null, "squirrel", Vector3.zero, new Vector2(0.5f, 0.5f));
@@ -43,21 +43,6 @@ public static partial class Scenes
             }
             Engine.MakePrefab(root);
             return level;
-        }
-
-        static GameObject Box(GameObject parent, string name, Vector3 at, Vector2 size)
-        {
-            GameObject go = Child(parent, name, at);
-            go.AddComponent<BoxCollider2D>().size = size;
-            return go;
-        }
-
-        static GameObject Child(GameObject parent, string name, Vector3 at)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.parent = parent == null ? null : parent.transform;
-            go.transform.position = at;
-            return go;
         }
     }
 }
