@@ -366,7 +366,9 @@ namespace UnityEngine
             Bounds x = ca.bounds, y = cb.bounds;
             float ox = Math.Min(x.max.x, y.max.x) - Math.Max(x.min.x, y.min.x);
             float oy = Math.Min(x.max.y, y.max.y) - Math.Max(x.min.y, y.min.y);
-            if (ox <= 0f || oy <= 0f)
+            // Within ContactOffset the shapes touch: the speed into each other goes, as Unity's solver takes it in the
+            // step that the contact begins, before OnCollisionEnter2D.
+            if (ox <= -ContactOffset || oy <= -ContactOffset || Math.Max(ox, oy) <= 0f)
             {
                 return false;
             }
@@ -381,7 +383,7 @@ namespace UnityEngine
             Vector2 n = Vector2.zero;
             n[axis] = x.center[axis] >= y.center[axis] ? 1f : -1f;
             float shareA = !moveB ? 1f : !moveA ? 0f : axis == 0 ? 0.5f : n.y > 0f ? 1f : 0f;
-            float depth = axis == 0 ? ox : oy;
+            float depth = Math.Max(axis == 0 ? ox : oy, 0f);
             a.position += n * (depth * shareA);
             if (moveB)
             {
@@ -403,7 +405,7 @@ namespace UnityEngine
                     b.m_Velocity -= dv * (1f - shareA);
                 }
             }
-            return true;
+            return depth > 0f;
         }
 
         static void UpdateContacts(List<Collider2D> colliders, Rigidbody2D[] bodies)
