@@ -964,7 +964,7 @@ namespace UnityEngine
         /// <summary>Unity's rule: public or [SerializeField], not static/readonly/[NonSerialized], of a serializable type.</summary>
         static bool IsSerializedField(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized)
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
             {
                 return false;
             }
@@ -1005,7 +1005,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            return (t.Attributes & TypeAttributes.Serializable) != 0;
+            return t.IsDefined(typeof(SerializableAttribute), false);
         }
 
         /// <summary>The value for the clone: engine objects remapped into the clone, arrays/lists/[Serializable] classes copied.</summary>
