@@ -509,7 +509,7 @@ namespace UnityEngine
 
         static void MouseMessages()
         {
-            Collider2D under = Physics2D.PointerHit(Input.mousePosition);
+            Collider2D under = Physics2D.OverlapPoint(Input.mousePosition);
             GameObject hit = under == null ? null : under.gameObject;
             if (s_Hover != null && (s_Hover.m_Destroyed || !ReferenceEquals(hit, s_Hover)))
             {

@@ -496,8 +496,6 @@ namespace UnityEngine
         public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) => s_Ignored.Contains((collider1, collider2));
 
         /// <summary>The hit rule: among active colliders containing the point (triggers too), the smallest world z, then the latest created.</summary>
-        internal static Collider2D PointerHit(Vector2 point) => OverlapPoint(point);
-
         public static Collider2D OverlapPoint(Vector2 point)
         {
             Collider2D best = null;
