@@ -25,6 +25,8 @@ namespace UnityEngine
         int m_Mask;
 
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
+
+        public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
     }
 
     /// <summary>A 2D body of mass 1. Dynamic: gravity, forces, pushed out of solid colliders; Kinematic: moves by velocity
