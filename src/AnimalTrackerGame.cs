@@ -323,16 +323,18 @@ public class AnimalTrackerGame : MainGameScript
             animalPictures[i].setCurrentChildIndex(numbersToSelct[i]);
             animalPictures[i].gameObject.SetActive(true);
 
-            // GetOrAdd keeps one event component per picture, but the handler is added again for
-            // each animal, so later sets call it more than once per click.
+            // GetOrAdd keeps one event component per picture, and the handler is taken off before
+            // it is added, so later sets call it once per click.
+            animalPictures[i].gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent -= animalPictureClick;
             animalPictures[i].gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += animalPictureClick;
         }
+        canClick = true;
     }
 
     void animalPictureClick(GameObject gameObjectTarget, MouseEventType type)
     {
       
-        if(type == MouseEventType.DOWN)
+        if(type == MouseEventType.DOWN && canClick)
         {
             ObjectSequence targetSeq = gameObjectTarget.GetComponent<ObjectSequence>();
 

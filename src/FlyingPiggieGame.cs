@@ -121,9 +121,14 @@ public class FlyingPiggieGame : MainGameScript
 
     private void Update()
     {
+        // A disabled animator has no clip playing on layer 0 to index, and the pig cannot move
+        // while it is disabled, so there is no fall to check either.
+        if (!pigAnimator.enabled)
+        {
+            return;
+        }
         if (pig.body.velocity.y >= 0)
         {
-            // The animator must have a clip playing on layer 0, or the indexing fails.
             if (pigAnimator.GetCurrentAnimatorClipInfo(0)[0].clip.name != "up")
             {
                 pigAnimator.Play("up");

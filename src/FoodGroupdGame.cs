@@ -88,9 +88,9 @@ public class FoodGroupdGame : MainGameScript
                 Debug.Log("good click");
                 sManager.Play(goodFXClip);
                 Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity);
-                // asked is incremented inside putQ, so this check decides whether another question
-                // is shown after the current one.
-                if (asked <= toAsk)
+                // asked is incremented inside putQ and already counts the current question, so
+                // another question is shown only while fewer than toAsk were asked.
+                if (asked < toAsk)
                 {
                     putQ();
                 }

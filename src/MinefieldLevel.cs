@@ -203,7 +203,13 @@ public class MinefieldLevel : MonoBehaviour
             flagGO.setCurrentChildIndex(flags[flagIndex].CurrentChildIndex);
             target.addFlag(flagGO.gameObject, flagIndex);
             flags[flagIndex].gameObject.SetActive(false);
-            flagIndex++;
+            // The next flag is the first one still in the palette, so a flag taken back and placed
+            // again is not followed by one already placed.
+            flagIndex = 0;
+            while (flagIndex < flagCount && !flags[flagIndex].gameObject.activeSelf)
+            {
+                flagIndex++;
+            }
 
             if (flagIndex < flagCount)
             {

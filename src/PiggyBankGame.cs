@@ -302,9 +302,9 @@ public class PiggyBankGame : MainGameScript
         {
             try
             {
-                // TCount <= Count lets one more note be taken than the bank holds, e.g. 5 notes
-                // from a bank with 4.
-                if (tempValue - piggyBanks[i].value >= 0 && TCount <= piggyBanks[i].Count)
+                // TCount < Count takes no more notes than the bank holds, e.g. at most 4 notes from
+                // a bank with 4.
+                if (tempValue - piggyBanks[i].value >= 0 && TCount < piggyBanks[i].Count)
                 {
                     tempValue -= piggyBanks[i].value;
                     TCount++;

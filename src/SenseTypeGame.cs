@@ -113,9 +113,9 @@ public class SenseTypeGame : MainGameScript
     }
 
     private void goodEffectDone(ParticleSystemEvent target) {
-        // asked is incremented in putQ before any answer is given, so this check decides whether
-        // another question follows.
-        if (asked <= toAsk)
+        // asked is incremented in putQ before any answer is given and counts the current question,
+        // so another question follows only while fewer than toAsk were asked.
+        if (asked < toAsk)
         {
             putQ();
         }

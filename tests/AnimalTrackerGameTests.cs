@@ -61,7 +61,10 @@ public class AnimalTrackerGameTests
             string wrong = "picture" + System.Array.FindIndex(Pictures(), p => p != animal);
             Runner.Execute("click " + wrong);
             Runner.Execute("click " + wrong);
-            Runner.Execute("click picture" + System.Array.IndexOf(Pictures(), animal));
+            string picked = "picture" + System.Array.IndexOf(Pictures(), animal);
+            Runner.Execute("click " + picked);
+            // The pictures take no click once the right one is picked.
+            Runner.Execute("click " + new[] { "picture0", "picture1", "picture2" }.First(p => p != wrong && p != picked));
             Runner.Execute("wait 1.1");
         }
         Assert.Equal(2, log.Count(l => l == "Bad click!"));

@@ -52,6 +52,8 @@ public class FlyingPiggieGameTests
         Assert.Equal(new[] { "END GAME BAD", "GAME OVER: LOST" }, log.Skip(log.Count - 2));
         Assert.Equal(0, Lives);
         Assert.Same(game.badHead, game.head.sprite);
+        // Update reads no clip from the animator that hits and the end disable.
+        Assert.DoesNotContain(log, l => l.StartsWith("exception"));
     }
 
     [Fact]

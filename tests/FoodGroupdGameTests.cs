@@ -23,16 +23,17 @@ public class FoodGroupdGameTests
     private string RightButton => game.buttons.First(b => b.CurrentChildIndex == Asked).name;
 
     [Fact]
-    public void SixGroupsAnsweredWinAndThreeMissesLose()
+    public void FiveGroupsAnsweredWinAndThreeMissesLose()
     {
         Start(3);
-        for (int i = 0; i < 6; i++)
+        // toAsk is 5: the fifth right answer wins.
+        for (int i = 0; i < 5; i++)
         {
             Runner.Execute("wait 8");
             Runner.Execute("click " + RightButton);
         }
         Assert.Equal("GAME OVER: WON", log.Last());
-        Assert.Equal(6, log.Where(l => l.StartsWith("asking for cat:")).Distinct().Count());
+        Assert.Equal(5, log.Where(l => l.StartsWith("asking for cat:")).Distinct().Count());
 
         Start(5);
         Runner.Execute("wait 8");

@@ -36,7 +36,9 @@ public class MinefieldLevelManagerTests
         Assert.Contains("Stage 0 ended!", log);
         Click("r2c0", "r1c0", "r0c0", "r0c1", "r0c2", "r0c3");
         Runner.Execute("wait 1.5");
-        Click("r0c2", "r1c1", "r2c3", "r3c0");
+        // The first flag taken back and placed again: the next two flags are still to place.
+        Click("r0c2", "r1c1", "r0c2", "r0c2", "r2c3", "r3c0");
+        Assert.Equal(new[] { 0, 1, 2, 3 }, Level(1).grid.Cast<MinefieldCell>().Where(c => c.hasFlag).Select(c => c.originalFlagIndex).OrderBy(i => i));
         Click("r4c1", "r3c1", "r2c1", "r2c2", "r1c2", "r1c3", "r1c4", "r0c4");
         Assert.Equal("GAME OVER: WON", log.Last());
         Assert.Equal(2, log.Count(l => l == "sound: goodFX"));

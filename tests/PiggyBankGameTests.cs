@@ -90,5 +90,20 @@ public class PiggyBankGameTests
         Assert.Equal(2, game.asked);
         Assert.Equal(spent.Skip(1), Counts.Skip(1));
         Assert.Equal(4, game.piggyBanks[0].Count);
+
+        // With the 5s and 2s spent, only amounts that the four 1s make are asked.
+        Take(Asked);
+        for (int round = 0; round < 3; round++)
+        {
+            game.piggyBanks[2].Count = 0;
+            game.piggyBanks[1].Count = 0;
+            Runner.Execute("click check");
+            Assert.InRange(Asked, 2, 4);
+            for (int note = Asked; note > 0; note--)
+            {
+                Runner.Execute("click bank1");
+            }
+            Runner.Execute("wait 0.6");
+        }
     }
 }

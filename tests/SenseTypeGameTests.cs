@@ -23,10 +23,11 @@ public class SenseTypeGameTests
     private string RightButton => game.senseButtons[AskedSense].name;
 
     [Fact]
-    public void SevenRightSensesWinAndThreeMissesLose()
+    public void SixRightSensesWinAndThreeMissesLose()
     {
         Start(4);
-        for (int i = 0; i < 7; i++)
+        // toAsk is 6: the sixth right answer wins.
+        for (int i = 0; i < 6; i++)
         {
             // Voices are stored sense by sense: the one played names the picture shown.
             ObjectSequence holder = game.senseQuestionsHolders[AskedSense];
@@ -36,7 +37,7 @@ public class SenseTypeGameTests
             Runner.Execute("wait 1.2");
         }
         Assert.Equal("GAME OVER: WON", log.Last());
-        Assert.Equal(7, log.Count(l => l.StartsWith("sound: voice_")));
+        Assert.Equal(6, log.Count(l => l.StartsWith("sound: voice_")));
 
         Start(2);
         string wrong = game.senseButtons.First(b => b.name != RightButton).name;

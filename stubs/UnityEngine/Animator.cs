@@ -14,7 +14,8 @@ namespace UnityEngine
         public AnimationClip clip => m_Clip;
     }
 
-    /// <summary>Play(state) records the state; the current clip is named after it. The scene sets defaultState.</summary>
+    /// <summary>Play(state) records the state; the current clip is named after it. The scene sets defaultState.
+    /// A disabled animator plays no clip.</summary>
     public class Animator : Behaviour
     {
         [SerializeField]
@@ -41,6 +42,10 @@ namespace UnityEngine
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
+            if (!enabled)
+            {
+                return new AnimatorClipInfo[0];
+            }
             string state = m_State ?? m_DefaultState;
             if (!m_Clips.TryGetValue(state, out AnimationClip clip))
             {
