@@ -93,6 +93,7 @@ public class AnimalTypeGame : MainGameScript
                 if (answered < toAnswer)
                 {
                     putQ();
+                    canClick = false;
                 }
             }
             else

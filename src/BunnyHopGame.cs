@@ -126,6 +126,11 @@ public class BunnyHopGame : MainGameScript
         if (type == MouseEventType.CLICK && canClick)
         {
             AntColony target = goTarget.GetComponent<AntColony>();
+            // The bunny's own colony shows no number, so a click on it is no answer.
+            if (target.hasBunny)
+            {
+                return;
+            }
             // Adds 1 back to compare the shown child with the 1-based minimum.
             if (target.numberSequeunce.CurrentChildIndex + 1 == currentMinimum)
             {
@@ -170,6 +175,7 @@ public class BunnyHopGame : MainGameScript
         target.jumpTarget.gameObject.SetActive(true);
         bunny.transform.parent = target.jumpTarget;
         yield return new WaitForSeconds(.3f);
+        antColonies[currentPosition].hasBunny = false;
         target.hasBunny = true;
         generateNumbers(true);
     }

@@ -48,6 +48,11 @@ public class BunnyWalkLevel : MonoBehaviour
         bunny.Play("idle", 0);
     }
 
+    void OnDestroy()
+    {
+        kBoard.KeyBoardEvent -= keyDown;
+    }
+
     /// <summary>
     /// A click moves the bunny only when the clicked cell is one of its neighbours; the direction
     /// is then found from the grid.

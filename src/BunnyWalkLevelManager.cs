@@ -82,6 +82,7 @@ public class BunnyWalkLevelManager : MainGameScript
         }
         else
         {
+            canClick = false;
             Debug.Log("End game good!");
             die(1);
         }

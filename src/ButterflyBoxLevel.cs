@@ -28,8 +28,8 @@ public class ButterflyBoxLevel : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Fixed at four counts, so the win check expects exactly four frames.
-        alreadyMoved = new int[4];
+        // One count per frame, so the win check expects every frame to have moved.
+        alreadyMoved = new int[frames.Length];
 
         foreach (GameObject frame in frames)
         {

@@ -48,7 +48,7 @@ public class ButterflyBoxLevelManager : MainGameScript
 
     void ReplayLevel(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.DOWN)
+        if (type == MouseEventType.DOWN && !gameIsDead)
         {
             showLevel();
         }

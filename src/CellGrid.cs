@@ -22,9 +22,8 @@ public class CellGrid: GridRepGenereic<Cell, MultiDimensionalCellArray>
     //return specific col form cell grid
     public Cell[] GetCol(int col)
     {
-        // Only col > cols throws; col == cols passes this check and then goes out of range when
-        // indexing.
-        if (col > this.cols)
+        // Columns run from 0 to cols - 1, so col == cols throws too.
+        if (col >= this.cols)
             throw new System.ArgumentException("Givan argument bigger than total number of cols!");
 
         Cell[] cells = new Cell[rows];

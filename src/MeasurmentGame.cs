@@ -135,6 +135,7 @@ public class MeasurmentGame : MainGameScript
 					// elements.
 					qRandom = null;	
 					putQ();
+					return;
 				}
 
 			}

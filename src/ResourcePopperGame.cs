@@ -124,7 +124,7 @@ public class ResourcePopperGame : MainGameScript
 
     private void pushButtonClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.DOWN)
+        if (type == MouseEventType.DOWN && this.canClick)
         {
             sManager.Play(clickFXClip);
             this.forcePush();

@@ -81,7 +81,10 @@ public class SquirlCannonLevel : MonoBehaviour
 
         if (!notDone)
         {
-            Destroy(squirl);
+            if (squirl != null)
+            {
+                Destroy(squirl.gameObject);
+            }
             squirl = null;
             Debug.Log("End level good!");
             levelEnded = true;

@@ -32,7 +32,7 @@ public class SquirlGameLevelManager : MainGameScript
 
     private void ReplayLevel(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.DOWN)
+        if (type == MouseEventType.DOWN && !gameIsDead)
         {
             showLevel();
         }
