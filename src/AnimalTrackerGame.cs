@@ -70,7 +70,7 @@ public class AnimalTrackerGame : MainGameScript
 
         foreach (GameObject go in numberButtons)
         {
-            go.gameObject.AddComponent<MouseEventSystem>().MouseEvent += doButtonClick;
+            go.AddComponent<MouseEventSystem>().MouseEvent += doButtonClick;
         }
 
         // Results 0 to 8 and subtrahends 1 to 5; isNumberGood then discards draws whose minuend

@@ -252,7 +252,7 @@ public class ConnectFour : MainGameScript
             sManager.Play(goodFXClip);
             // Score displays are object sequences; the shown child is the score, capped at the
             // last child, so a score of 3 with 4 children stays at 3.
-            int i = (int)(numbers[playerIndex].CurrentChildIndex);
+            int i = numbers[playerIndex].CurrentChildIndex;
             i++;
             if (i >= numbers[playerIndex].children.Length)
             {
@@ -282,7 +282,7 @@ public class ConnectFour : MainGameScript
             }
             // The computer's score display is the index the human does not use.
             int numberToX= playerIndex != 0 ? 0 : 1;
-            int i = (int)(numbers[numberToX].CurrentChildIndex);
+            int i = numbers[numberToX].CurrentChildIndex;
             i++;
             if (i >= numbers[numberToX].children.Length)
             {
@@ -299,7 +299,7 @@ public class ConnectFour : MainGameScript
             Debug.Log("end level with draw!");
             sManager.Play(badFXClip);
             // A draw gives one point to both sides.
-            int i = (int)(numbers[playerIndex].CurrentChildIndex);
+            int i = numbers[playerIndex].CurrentChildIndex;
             i++;
             if (i >= numbers[playerIndex].children.Length)
             {
@@ -308,7 +308,7 @@ public class ConnectFour : MainGameScript
             numbers[playerIndex].setCurrentChildIndex(i);
 
             int numberToX = playerIndex != 0 ? 0 : 1;
-            int o = (int)(numbers[numberToX].CurrentChildIndex);
+            int o = numbers[numberToX].CurrentChildIndex;
             o++;
             if (o >= numbers[numberToX].children.Length)
             {

@@ -13,7 +13,7 @@ public class DestroyItem : MonoBehaviour {
 	public PushTheBoxes mainScript;
 
 	void Start () {
-		gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += new ColliderEventSystem.ColliderDelegate(DestroyItemTriggerEntered);
+		gameObject.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += DestroyItemTriggerEntered;
 	}
 
 	private void DestroyItemTriggerEntered(ColliderEventSystem eventTarget, Collider2D other)

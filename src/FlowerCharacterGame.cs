@@ -50,7 +50,7 @@ public class FlowerCharacterGame : MainGameScript
 
 
         flowerRandom = new Randomizer(flowers);
-        currentPlayer = Instantiate(flowers[flowerRandom.getRandom()]) as FlowerPlayer;
+        currentPlayer = Instantiate(flowers[flowerRandom.getRandom()]);
         currentPlayer.transform.position = new Vector3(0f, -3.8f, 0f);
         currentPlayer.gameObject.AddComponent<ColliderEventSystem>().TriggerEntered += playerHit;
 
@@ -77,11 +77,11 @@ public class FlowerCharacterGame : MainGameScript
                 Debug.Log("Good hit!");
                 sManager.Play(goodFXClip);
 
-                collected[(int)collectedObject.CurrentChildIndex]++;
+                collected[collectedObject.CurrentChildIndex]++;
                 // Capped so bar scale never goes past full.
-                if (collected[(int)collectedObject.CurrentChildIndex] > toCollectPerCategory)
+                if (collected[collectedObject.CurrentChildIndex] > toCollectPerCategory)
                 {
-                    collected[(int)collectedObject.CurrentChildIndex] = toCollectPerCategory;
+                    collected[collectedObject.CurrentChildIndex] = toCollectPerCategory;
                 }
             }
             else

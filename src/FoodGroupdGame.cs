@@ -51,10 +51,10 @@ public class FoodGroupdGame : MainGameScript
             speechFXClip[i] = sManager.addSound(speechFX[i], "VOICE");
         }
 
-        relistenButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(RelistenButtonClicked);
+        relistenButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += RelistenButtonClicked;
         foreach (ObjectSequence button in buttons)
         {
-            button.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += new GenericMouseEvent<ObjectSequence>.MouseDelegate(foodClick);
+            button.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += foodClick;
         }
 
         // Categories are drawn from the children of the first button, so every button must have

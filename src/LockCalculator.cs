@@ -57,7 +57,7 @@ public class LockCalculator : MainGameScript
 
         foreach (GameObject go in numberButtons)
         {
-           go.gameObject.AddComponent<MouseEventSystem>().MouseEvent += doNumberClick;
+           go.AddComponent<MouseEventSystem>().MouseEvent += doNumberClick;
         }
 
         // Results range 4 to 9 and second addends 1 to 5, so every sum fits single-digit buttons.
@@ -107,7 +107,7 @@ public class LockCalculator : MainGameScript
 
     void goodEffectDone(ParticleSystemEvent target )
     {
-        int indexToUse = (int)selector.CurrentChildIndex;
+        int indexToUse = selector.CurrentChildIndex;
 
         // The answered result becomes the digit shown on the current lock wheel.
         lockNumbers[indexToUse].setCurrentChildIndex(result);

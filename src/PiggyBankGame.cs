@@ -58,7 +58,7 @@ public class PiggyBankGame : MainGameScript
         //register the clicks
         foreach (PiggyBank p in piggyBanks)
         {
-            p.gameObject.AddComponent<PiggyBankMouseEvent>().MouseEvent += piggyBankClick; ;
+            p.gameObject.AddComponent<PiggyBankMouseEvent>().MouseEvent += piggyBankClick;
         }
 
         //start random banks

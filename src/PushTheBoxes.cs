@@ -90,15 +90,15 @@ public class PushTheBoxes : MainGameScript {
 		}
 
 		foreach (GameObject thisCharacterToSelect in charactersToSelect) {
-			thisCharacterToSelect.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(CharacterToSelectClicked);
+			thisCharacterToSelect.GetOrAddComponent<MouseEventSystem>().MouseEvent += CharacterToSelectClicked;
 		}
 
 		foreach (GameObject thisChar in characterObjs) {
-			thisChar.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += new ColliderEventSystem.ColliderDelegate(CharacterTriggerEntered);
+			thisChar.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += CharacterTriggerEntered;
 		}
 
 		foreach (GameObject thisHead in heads) {
-			thisHead.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += new ColliderEventSystem.ColliderDelegate(HeadTriggerEntered);
+			thisHead.GetOrAddComponent<ColliderEventSystem>().TriggerEntered += HeadTriggerEntered;
 		}
 
 		canSelect = true;
@@ -284,7 +284,7 @@ public class PushTheBoxes : MainGameScript {
 
 		// One roll splits spawns: below 0.7 a crate, below 0.85 food, otherwise a power-up.
 		if (thisCrate < 0.7f) { //70%
-			GameObject newCrate = Instantiate (cratePrefab, spawnPoints [rndLocation].position, Quaternion.identity) as GameObject;
+			GameObject newCrate = Instantiate (cratePrefab, spawnPoints [rndLocation].position, Quaternion.identity);
 			if (!rndCrate.randomRule.hasNumbersLeft()) {
 				rndCrate.randomRule.Reset();
 			}

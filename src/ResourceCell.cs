@@ -26,7 +26,7 @@ public class ResourceCell : MonoBehaviour
 	{
 		get
 		{
-			return child != null ? (int)child.CurrentChildIndex : -1;
+			return child != null ? child.CurrentChildIndex : -1;
 		}
 	}
 

@@ -151,10 +151,8 @@ public class ResourcePopperGame : MainGameScript
             // Check if enoiugh resources have been gathered
             if (foundCells.Count >= 2)
             {
-                ResourceCell c = target;
-
                 // Store the values for later use in the particle system done callback
-                var cType = c.ChildType;
+                var cType = target.ChildType;
                 var cCount = foundCells.Count;
 
                 // Remove all the found matching resources
@@ -166,7 +164,7 @@ public class ResourcePopperGame : MainGameScript
 
                     // The effect prefab is chosen by the resource's type index, so
                     // goodEffectPrefabs needs one entry per resource type.
-                    particleEffect = Instantiate(goodEffectPrefabs[(int)toDel.CurrentChildIndex], toDel.transform.position,
+                    particleEffect = Instantiate(goodEffectPrefabs[toDel.CurrentChildIndex], toDel.transform.position,
                         Quaternion.identity);
                     Destroy(toDel.gameObject);
                 }
@@ -393,7 +391,7 @@ public class ResourcePopperGame : MainGameScript
             if (c.ChildType != -1 && c.needsAnimation)
             {
                 // Calc time
-                var time = tCalc.calcTime(Mathf.Abs((c.Child).transform.localPosition.y));
+                var time = tCalc.calcTime(Mathf.Abs(c.Child.transform.localPosition.y));
 
                 // Move down
                 c.Child.transform.DOLocalMoveY(0, time).SetEase(Ease.Linear);

@@ -54,14 +54,14 @@ public class SenseTypeGame : MainGameScript
             speechFXClip[i] = sManager.addSound(speechFX[i], "VOICE");
         }
 
-        relistenButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(RelistenButtonClicked);
+        relistenButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += RelistenButtonClicked;
 
         questionRandoms = new Randomizer[senseButtons.Length];
 
         for (int i = 0; i < senseButtons.Length; i++)
         {
             questionRandoms[i] = new Randomizer(senseQuestionsHolders[i].children, false);
-            senseButtons[i].AddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(doSenseClick);
+            senseButtons[i].AddComponent<MouseEventSystem>().MouseEvent += doSenseClick;
         }
 
         senseRandom = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom>(senseButtons, false);
@@ -94,7 +94,7 @@ public class SenseTypeGame : MainGameScript
                 // Clicks stay blocked until the particle effect finishes, and only then does
                 // goodEffectDone ask the next question.
                 canClick = false;
-                Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity).ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(goodEffectDone);
+                Instantiate(goodEffectPrefab, target.transform.position, Quaternion.identity).ParticleSystemDone += goodEffectDone;
                 Debug.Log("Good click!");
                 sManager.Play(goodFXClip);
 

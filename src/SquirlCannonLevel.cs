@@ -62,7 +62,7 @@ public class SquirlCannonLevel : MonoBehaviour
             // the next shot.
             if (squirl.transform.position.y < -7 || squirl.IsSleeping())
             {
-                Destroy(squirl.gameObject.gameObject);
+                Destroy(squirl.gameObject);
                 squirl = null;
                 canShoot = true;
             }

@@ -43,14 +43,14 @@ public class TurtleBricker : MonoBehaviour {
             
                     // Only bricks react to clicks; the child named "turtle" is excluded.
                     if(child.name != "turtle") {
-                        child.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(BrickClicked);
+                        child.GetOrAddComponent<MouseEventSystem>().MouseEvent += BrickClicked;
                     }
                 }
             }
         }
 
         var ces = turtle.GetOrAddComponent<ColliderEventSystem>();
-        ces.ColliderEntered += new ColliderEventSystem.ColliderDelegate(TurtleColliderEntered);
+        ces.ColliderEntered += TurtleColliderEntered;
 
         PutQ();
     }

@@ -36,7 +36,7 @@ public class TurtleBrickerLevelManager : MainGameScript
         goodFXClip = sManager.addSound(goodFX, "SFX");
         badFXClip = sManager.addSound(badFX, "SFX");
 
-        replayButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(ReplayLevel);
+        replayButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += ReplayLevel;
        
         addNextLevel();
     }
@@ -57,8 +57,8 @@ public class TurtleBrickerLevelManager : MainGameScript
             currentLevel = Instantiate(levels[currentLevelIndex]);
             currentLevel.gameObject.SetActive(true);
 
-            currentLevel.TurtleBrickerLevelDone += new UnityEngine.Events.UnityAction<int>(levelDone);
-            currentLevel.DoSound += new UnityEngine.Events.UnityAction<int>(DoSound);
+            currentLevel.TurtleBrickerLevelDone += levelDone;
+            currentLevel.DoSound += DoSound;
 
             canClick = true;
         }
