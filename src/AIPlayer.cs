@@ -325,7 +325,6 @@ public class AIPlayer : Player
     private int BlockPlayer(CellGrid grid, int rows, int cols, string playerName, int winConditionNumber)
     {
         int newCol;
-        int attempts;
         int winMove = -1;
         //Find Match-3 and if found block it - horizontal
         for (int i = 0; i < grid.rows; i++)

@@ -30,10 +30,10 @@ public class BunnyHopGame : MainGameScript
 
     private Randomizer numberRandom = new Randomizer(1, 10);
 
-    [ReadOnlyAttribute]
+    [ReadOnly]
     public int currentPosition;
 
-    [ReadOnlyAttribute]
+    [ReadOnly]
     public int asked = 0;
 
     private int currentMinimum;

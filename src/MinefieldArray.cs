@@ -5,7 +5,7 @@ using UnityEngine;
     /// <summary>
     /// Grid storage of minefield cells sized by the base array.
     /// </summary>
-    [System.SerializableAttribute]
+    [System.Serializable]
     public class MinefieldArray : MultiDimensionalArray<MinefieldCell>  {
 
         public MinefieldArray(int size): base(size)

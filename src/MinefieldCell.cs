@@ -11,16 +11,16 @@ public class MinefieldCell : MonoBehaviour
 
     public bool isSpawn;
 
-    [ReadOnlyAttribute]
+    [ReadOnly]
     public GameObject character;
 
-    [ReadOnlyAttribute]
+    [ReadOnly]
     public GridPoint position;
 
-    [ReadOnlyAttribute]
+    [ReadOnly]
     public GameObject flag;
 
-    [ReadOnlyAttribute]
+    [ReadOnly]
     public int originalFlagIndex;
 
     /// <summary>

@@ -43,10 +43,8 @@ public class MonthSwapGame : MainGameScript
 
         // Keeps reshuffling until at least 5 buttons are out of place, so the puzzle is never
         // close to solved at the start. This needs at least 5 buttons, or the loop never ends.
-        for (bool flag = false; !flag; flag = getOutOfPlace() >= 5)
+        for (bool wellShuffled = false; !wellShuffled; wellShuffled = getOutOfPlace() >= 5)
         {
-            flag = true;
-
             // A new Randomizer each try, because draws without repeats use up the pool.
             monthRandom = new Randomizer(monthButtons[0].children);
 
@@ -161,7 +159,7 @@ public class MonthSwapGame : MainGameScript
         yield return new WaitForSeconds(0.5f);
         // Final positions are set again after the wait, in case the tweens have not fully landed.
         target.transform.position = targetPostion;
-        selectedMonth.transform.position = (selectedPosition);
+        selectedMonth.transform.position = selectedPosition;
 
         // Swap children
         var temp = selectedMonth.CurrentChildIndex;
