@@ -325,8 +325,9 @@ public class AnimalTrackerGame : MainGameScript
 
             // GetOrAdd keeps one event component per picture, and the handler is taken off before
             // it is added, so later sets call it once per click.
-            animalPictures[i].gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent -= animalPictureClick;
-            animalPictures[i].gameObject.GetOrAddComponent<MouseEventSystem>().MouseEvent += animalPictureClick;
+            MouseEventSystem pictureEvents = animalPictures[i].gameObject.GetOrAddComponent<MouseEventSystem>();
+            pictureEvents.MouseEvent -= animalPictureClick;
+            pictureEvents.MouseEvent += animalPictureClick;
         }
         canClick = true;
     }
